@@ -1,0 +1,129 @@
+// Stand-in for UniRx's trigger components and UI extensions (UniRx.Triggers, UniRx): pointer events of
+// a GameObject as observables (a trigger component per event kind is added to it), Button clicks and
+// Toggle/Slider values as observables (current value first, then each change).
+using System;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace UniRx.Triggers
+{
+    public abstract class ObservablePointerTriggerBase : MonoBehaviour
+    {
+        // The subject is kept with its owner, so a copy made by Instantiate starts with none of its own.
+        sealed class Holder { public object owner; public Subject<PointerEventData> subject = new Subject<PointerEventData>(); }
+        Holder holder;
+
+        internal IObservable<PointerEventData> Stream
+        {
+            get
+            {
+                if (holder == null || !ReferenceEquals(holder.owner, this)) holder = new Holder { owner = this };
+                return holder.subject;
+            }
+        }
+
+        protected void Push(PointerEventData eventData)
+        {
+            if (holder != null && ReferenceEquals(holder.owner, this)) holder.subject.OnNext(eventData);
+        }
+    }
+
+    public class ObservablePointerClickTrigger : ObservablePointerTriggerBase, IPointerClickHandler
+    {
+        public void OnPointerClick(PointerEventData eventData) { Push(eventData); }
+    }
+
+    public class ObservablePointerEnterTrigger : ObservablePointerTriggerBase, IPointerEnterHandler
+    {
+        public void OnPointerEnter(PointerEventData eventData) { Push(eventData); }
+    }
+
+    public class ObservablePointerExitTrigger : ObservablePointerTriggerBase, IPointerExitHandler
+    {
+        public void OnPointerExit(PointerEventData eventData) { Push(eventData); }
+    }
+
+    public class ObservablePointerUpTrigger : ObservablePointerTriggerBase, IPointerUpHandler
+    {
+        public void OnPointerUp(PointerEventData eventData) { Push(eventData); }
+    }
+
+    public class ObservableDropTrigger : ObservablePointerTriggerBase, IDropHandler
+    {
+        public void OnDrop(PointerEventData eventData) { Push(eventData); }
+    }
+
+    public static class ObservableTriggerExtensions
+    {
+        static T Trigger<T>(Component component) where T : ObservablePointerTriggerBase
+        {
+            var t = component.GetComponent<T>();
+            return t != null ? t : component.gameObject.AddComponent<T>();
+        }
+
+        public static IObservable<PointerEventData> OnPointerClickAsObservable(this Component component)
+        {
+            return Trigger<ObservablePointerClickTrigger>(component).Stream;
+        }
+
+        public static IObservable<PointerEventData> OnPointerEnterAsObservable(this Component component)
+        {
+            return Trigger<ObservablePointerEnterTrigger>(component).Stream;
+        }
+
+        public static IObservable<PointerEventData> OnPointerExitAsObservable(this Component component)
+        {
+            return Trigger<ObservablePointerExitTrigger>(component).Stream;
+        }
+
+        public static IObservable<PointerEventData> OnPointerUpAsObservable(this Component component)
+        {
+            return Trigger<ObservablePointerUpTrigger>(component).Stream;
+        }
+
+        public static IObservable<PointerEventData> OnDropAsObservable(this Component component)
+        {
+            return Trigger<ObservableDropTrigger>(component).Stream;
+        }
+    }
+}
+
+namespace UniRx
+{
+    public static class UnityUIComponentExtensions
+    {
+        public static IObservable<Unit> OnClickAsObservable(this Button button)
+        {
+            return Observable.Create<Unit>(o =>
+            {
+                UnityAction a = () => o.OnNext(Unit.Default);
+                button.onClick.AddListener(a);
+                return Disposable.Create(() => button.onClick.RemoveListener(a));
+            });
+        }
+
+        public static IObservable<bool> OnValueChangedAsObservable(this Toggle toggle)
+        {
+            return Observable.Create<bool>(o =>
+            {
+                o.OnNext(toggle.isOn);
+                UnityAction<bool> a = o.OnNext;
+                toggle.onValueChanged.AddListener(a);
+                return Disposable.Create(() => toggle.onValueChanged.RemoveListener(a));
+            });
+        }
+
+        public static IObservable<float> OnValueChangedAsObservable(this Slider slider)
+        {
+            return Observable.Create<float>(o =>
+            {
+                o.OnNext(slider.value);
+                UnityAction<float> a = o.OnNext;
+                slider.onValueChanged.AddListener(a);
+                return Disposable.Create(() => slider.onValueChanged.RemoveListener(a));
+            });
+        }
+    }
+}

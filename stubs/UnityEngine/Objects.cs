@@ -1,0 +1,183 @@
+// Stand-in for the Unity engine's object model (UnityEngine): Object, GameObject, Component,
+// Behaviour and MonoBehaviour. Destroyed objects compare equal to null; life-cycle messages
+// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy) are found by name.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        private static int nextId;
+        private int instanceId = ++nextId;
+        private string objName = "";
+        internal bool destroyed;
+
+        public virtual string name { get => objName; set => objName = value; }
+        public int GetInstanceID() => instanceId;
+        public override string ToString() => name + " (" + GetType().Name + ")";
+        public override bool Equals(object o) => o is Object other ? this == other : o == null && IsNull(this);
+        public override int GetHashCode() => instanceId;
+
+        private static bool IsNull(Object o) => (object)o == null || o.destroyed;
+        public static bool operator ==(Object a, Object b) => IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b);
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public static implicit operator bool(Object o) => !IsNull(o);
+
+        internal Object CloneAsset()
+        {
+            Object copy = (Object)MemberwiseClone();
+            copy.instanceId = ++nextId;
+            return copy;
+        }
+
+        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null);
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
+            (T)Cloner.Clone(original, parent, worldPositionStays, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            (T)Cloner.Clone(original, null, false, (position, rotation));
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
+            (T)Cloner.Clone(original, parent, true, (position, rotation));
+
+        /// <summary>Removes the object (a GameObject with its children, or one component) at the end of the frame.</summary>
+        public static void Destroy(Object obj) { if (obj != null) FrameLoop.pendingDestroy.Add(obj); }
+
+        public static Object FindObjectOfType(Type type)
+        {
+            foreach (GameObject go in FrameLoop.all)
+                if (go.activeInHierarchy)
+                    foreach (Component c in go.components)
+                        if (type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool selfActive = true;
+        internal bool dying;
+        private readonly Transform tr;
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name)
+        {
+            this.name = name;
+            tr = new RectTransform();
+            tr.go = this;
+            components.Add(tr);
+            FrameLoop.all.Add(this);
+        }
+
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (Type t in components) AddComponent(t);
+        }
+
+        public Transform transform => tr;
+        public GameObject gameObject => this;
+        public bool activeSelf => selfActive;
+        public bool activeInHierarchy => selfActive && !dying && (tr.parentT == null || tr.parentT.go.activeInHierarchy);
+
+        public void SetActive(bool value)
+        {
+            if (selfActive == value) return;
+            selfActive = value;
+            FrameLoop.RefreshTree(this);
+        }
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+        public Component AddComponent(Type type)
+        {
+            Component c = (Component)Activator.CreateInstance(type, true);
+            c.go = this;
+            components.Add(c);
+            Cloner.FillSerialized(c);
+            if (c is Behaviour b) FrameLoop.Refresh(b);
+            return c;
+        }
+
+        public T GetComponent<T>()
+        {
+            foreach (Component c in components) if (c is T t) return t;
+            return default;
+        }
+
+        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+
+        /// <summary>This object's components first (active or not), then active children's, depth first.</summary>
+        public T GetComponentInChildren<T>(bool includeInactive = false)
+        {
+            T own = GetComponent<T>();
+            if (own != null) return own;
+            foreach (Transform child in tr.children)
+                if (includeInactive || child.go.activeInHierarchy)
+                {
+                    T found = child.go.GetComponentInChildren<T>(includeInactive);
+                    if (found != null) return found;
+                }
+            return default;
+        }
+
+        /// <summary>An active object by name, or by path from a root ("Canvas/Dngn").</summary>
+        public static GameObject Find(string name)
+        {
+            foreach (GameObject go in FrameLoop.all)
+            {
+                if (!go.activeInHierarchy) continue;
+                if (go.name == name) return go;
+                if (go.tr.parentT == null && name.StartsWith(go.name + "/"))
+                {
+                    Transform t = go.tr.Find(name.Substring(go.name.Length + 1));
+                    if (t != null && t.go.activeInHierarchy) return t.go;
+                }
+            }
+            return null;
+        }
+    }
+
+    public class Component : Object
+    {
+        internal GameObject go;
+        internal bool awoken, started, live;
+
+        public GameObject gameObject => go;
+        public Transform transform => go.transform;
+        public override string name { get => go.name; set => go.name = value; }
+        public T GetComponent<T>() => go.GetComponent<T>();
+        public Component GetComponent(Type type) => go.GetComponent(type);
+        public T[] GetComponents<T>() => go.GetComponents<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
+    }
+
+    public class Behaviour : Component
+    {
+        private bool isEnabled = true;
+
+        public bool enabled
+        {
+            get => isEnabled;
+            set { if (isEnabled == value) return; isEnabled = value; FrameLoop.Refresh(this); }
+        }
+
+        public bool isActiveAndEnabled => live;
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        /// <summary>Runs the routine to its first yield at once; null (with an error) on an inactive object.</summary>
+        public Coroutine StartCoroutine(IEnumerator routine) => FrameLoop.StartCoroutine(this, routine);
+        public void StopCoroutine(Coroutine routine) => FrameLoop.StopCoroutines(co => co == routine);
+        public void StopCoroutine(IEnumerator routine) => FrameLoop.StopCoroutines(co => co.routine == routine);
+        public void StopAllCoroutines() => FrameLoop.StopCoroutines(co => co.owner == this);
+    }
+}

@@ -1,0 +1,139 @@
+// Stand-in for the Unity engine's UI components (UnityEngine.UI): Graphic, Image, Text, Selectable,
+// Button, Toggle, ToggleGroup, Slider and GridLayoutGroup. Nothing is laid out or drawn; they hold the
+// state the scripts read and write, and Button/Toggle answer pointer clicks.
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Graphic : MonoBehaviour
+    {
+        public Color color = Color.white;
+        public bool raycastTarget = true;
+    }
+
+    public class MaskableGraphic : Graphic
+    {
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite;
+
+        /// <summary>Sizes the image to its sprite in Unity; sprites have no size here.</summary>
+        public void SetNativeSize() { }
+    }
+
+    public class Text : MaskableGraphic
+    {
+        public string text = string.Empty;
+    }
+
+    public class Selectable : MonoBehaviour
+    {
+        public bool interactable = true;
+
+        protected bool canAct => interactable && isActiveAndEnabled;
+    }
+
+    /// <summary>A pointer click invokes onClick.</summary>
+    public class Button : Selectable, IPointerClickHandler
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            if (canAct) onClick.Invoke();
+        }
+    }
+
+    /// <summary>A pointer click flips isOn; a change of isOn invokes onValueChanged.</summary>
+    public class Toggle : Selectable, IPointerClickHandler
+    {
+        public class ToggleEvent : UnityEvent<bool> { }
+
+        public ToggleEvent onValueChanged = new ToggleEvent();
+        private bool m_IsOn;
+        private ToggleGroup m_Group;
+
+        public bool isOn { get => m_IsOn; set => Set(value, true); }
+
+        /// <summary>Toggles in one group: turning one on turns the others off.</summary>
+        public ToggleGroup group
+        {
+            get => m_Group;
+            set
+            {
+                m_Group?.toggles.Remove(this);
+                m_Group = value;
+                m_Group?.toggles.Add(this);
+                if (m_IsOn && m_Group != null) m_Group.TurnOthersOff(this, true);
+            }
+        }
+
+        public void SetIsOnWithoutNotify(bool value) { Set(value, false); }
+
+        private void Set(bool value, bool notify)
+        {
+            if (m_IsOn == value) return;
+            // The last toggle on in a group that may not be switched off stays on.
+            if (!value && m_Group != null && !m_Group.allowSwitchOff && !m_Group.AnyOtherOn(this)) return;
+            m_IsOn = value;
+            if (value && m_Group != null) m_Group.TurnOthersOff(this, notify);
+            if (notify) onValueChanged.Invoke(value);
+        }
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            if (canAct) isOn = !isOn;
+        }
+    }
+
+    public class ToggleGroup : MonoBehaviour
+    {
+        public bool allowSwitchOff;
+        internal List<Toggle> toggles = new List<Toggle>();
+
+        internal bool AnyOtherOn(Toggle t) => toggles.Exists(x => x != t && x.isOn);
+
+        internal void TurnOthersOff(Toggle t, bool notify)
+        {
+            foreach (Toggle x in toggles.ToArray())
+            {
+                if (x == t || !x.isOn) continue;
+                if (notify) x.isOn = false; else x.SetIsOnWithoutNotify(false);
+            }
+        }
+    }
+
+    /// <summary>value stays within [minValue, maxValue]; a change invokes onValueChanged.</summary>
+    public class Slider : Selectable
+    {
+        public class SliderEvent : UnityEvent<float> { }
+
+        public SliderEvent onValueChanged = new SliderEvent();
+        private float m_MinValue;
+        private float m_MaxValue = 1f;
+        private float m_Value;
+
+        public float value { get => m_Value; set => Set(value); }
+        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
+        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
+
+        private void Set(float v)
+        {
+            v = Mathf.Clamp(v, m_MinValue, m_MaxValue);
+            if (m_Value == v) return;
+            m_Value = v;
+            onValueChanged.Invoke(v);
+        }
+    }
+
+    public class GridLayoutGroup : MonoBehaviour
+    {
+        public int constraintCount = 2;
+    }
+}
