@@ -114,7 +114,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
     {
         Debug.Log("HandleOnAdClosed");
     }
-    public void showAdmobBanner(bool isActive)
+    public void showAdmobBanner(bool isActive = true)
     {
         if (bannerView == null)
         {

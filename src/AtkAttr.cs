@@ -35,7 +35,7 @@ public class AtkAttr {
     public AtkAttr () {
     }
 
-    public void setDmg (int dmg, bool isTrueDmg) {
+    public void setDmg (int dmg, bool isTrueDmg = false) {
         this.isTrueDmg = isTrueDmg;
         this.dmg = dmg;
     }

@@ -11,7 +11,7 @@ public class CharBtnCtrl : MonoBehaviour, IPointerClickHandler {
     /// Emits once per click.
     /// </summary>
     private Subject<Unit> onClickSbj = new Subject<Unit>();
-    public UniRx.IObservable<Unit> OnClick {
+    public System.IObservable<Unit> OnClick {
         get {
             return onClickSbj;
         }

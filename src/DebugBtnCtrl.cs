@@ -25,10 +25,10 @@ public class DebugBtnCtrl : MonoBehaviour, IPointerEnterHandler, IPointerClickHa
 	}
 
 	private Subject<Unit> onClickSbj = new Subject<Unit>();
-	public UniRx.IObservable<Unit> OnClick { get { return onClickSbj; } }
+	public IObservable<Unit> OnClick { get { return onClickSbj; } }
 	
 	private Subject<Unit> onEnterSbj = new Subject<Unit>();
-	public UniRx.IObservable<Unit> OnEnter { get { return onEnterSbj; } }
+	public IObservable<Unit> OnEnter { get { return onEnterSbj; } }
 
 	public void OnPointerEnter(PointerEventData ped) {
 		onEnterSbj.OnNext(Unit.Default);

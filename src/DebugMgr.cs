@@ -313,7 +313,8 @@ public class DebugMgr : SingletonMonoBehaviour<DebugMgr> {
     }
 
     public void backToTitle() {
-
+        SingletonMonoBehaviour<DngnMgr>.Instance.backToMainMenu();
+        SingletonMonoBehaviour<ViewMgr>.Instance.showStartPnl();
     }
 
 	[ContextMenu("ResetInspector")]

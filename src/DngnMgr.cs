@@ -20,7 +20,7 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 	public TextMeshProUGUI grassTMP;
 
 	Subject<Unit> isAttackedSbj = new Subject<Unit>();
-	public IObservable<Unit> OnAttacked => isAttackedSbj;
+	public System.IObservable<Unit> OnAttacked => isAttackedSbj;
 
 
 	public int crntDngnID = 1;
@@ -388,8 +388,8 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 				// A weapon gets one Active trigger mod and a shield one Passive mod, and both then
 				// get one more random ModType.
 				if (Random.value <= tEqpDataRow._modRate) {
-					if (tEqpID == "Weapon") { ia.addMod(tGetMod(ModTriggerType.Active)); }
-					if (tEqpID == "Shield") { ia.addMod(tGetMod(ModTriggerType.Passive)); }
+					if (tEqpID.StartsWith("Weapon")) { ia.addMod(tGetMod(ModTriggerType.Active)); }
+					if (tEqpID.StartsWith("Shield")) { ia.addMod(tGetMod(ModTriggerType.Passive)); }
 					ia.addMod(GameMgr.tGetRandomEnum<ModType>());
 				}
 			}

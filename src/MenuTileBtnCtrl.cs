@@ -47,7 +47,7 @@ public class MenuTileBtnCtrl : MonoBehaviour, IPointerClickHandler
         }
         return result;
     }
-    public IObservable<MainMenu> OnClick => onClickSbj;
+    public System.IObservable<MainMenu> OnClick => onClickSbj;
     public void OnPointerClick(PointerEventData ped)
     {
         onClickSbj.OnNext(mainMenu);

@@ -35,7 +35,7 @@ public class PerkBtnCtrl : MonoBehaviour, IPointerClickHandler
     /// <summary>
     /// Subscribers get crntIA.
     /// </summary>
-    public IObservable<ItemAttr> OnClick => onClickSbj;
+    public System.IObservable<ItemAttr> OnClick => onClickSbj;
     public void OnPointerClick(PointerEventData ped)
     {
         onClickSbj.OnNext(crntIA);

@@ -61,7 +61,7 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 	public int playTime = 0;//編集中
 
 	public List<string> perkList = new List<string>();
-	public int[] stoneNum = new int[System.Enum.GetNames (typeof(StoneType)).Length];
+	public int[] stoneNum = new int[System.Enum.GetNames (typeof(IapStoneImpl.StoneType)).Length];
 	public int[] charFlag = new int[] {1,0,0,0,0,0,0,0};
 	
 	public List<ItemAttr> itemList = new List<ItemAttr>();
@@ -96,7 +96,7 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 	
 	public bool HasDragItem{
 		get{return 
-				(DragItem != null && DragItem.itemType != ItemType.non) || 
+				(DragItem != null && DragItem.itemType != ItemType.none) || 
 				cntnPnl.HasDragItem;
 		}
 	}

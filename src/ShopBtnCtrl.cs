@@ -19,7 +19,7 @@ public class ShopBtnCtrl : MonoBehaviour, IPointerClickHandler
         desTMP.SetText(str);
         gameObject.SetActive(true);
     }
-    public IObservable<Unit> OnClick => onClickSbj;
+    public System.IObservable<Unit> OnClick => onClickSbj;
     public void OnPointerClick(PointerEventData ped)
     {
         onClickSbj.OnNext(Unit.Default);

@@ -18,15 +18,15 @@ public class TileAttr {
     }
 
     public bool HasStair {
-        get { return gnd == (int)GndType.stair; }
+        get { return gnd == (int)GroundType.stair; }
     }
 
     public bool HasDoor {
-        get { return gnd == (int)GndType.door; }
+        get { return gnd == (int)GroundType.door; }
     }
 
     public bool HasPortal {
-        get { return gnd == (int)GndType.portal; }
+        get { return gnd == (int)GroundType.portal; }
     }
 
     /// <summary>

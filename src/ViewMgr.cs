@@ -220,8 +220,8 @@ public class ViewMgr : SingletonMonoBehaviour<ViewMgr> {
     /// 遊び方を表示
     /// </summary>
     public void showHowToPlay () {
-        // Any language other than Jp falls back to the English how-to panel.
-        if (SingletonMonoBehaviour<GameMgr>.Instance.crntLang == SysLang.Jp) {
+        // Any language other than ja falls back to the English how-to panel.
+        if (SingletonMonoBehaviour<GameMgr>.Instance.crntLang == LangType.ja) {
             howToJaPnl.SetActive(true);
         }
         else {
