@@ -248,8 +248,12 @@ namespace DG.Tweening
             foreach (var t in tweens.ToArray())
             {
                 if (t.done || t.nested || t.createdAt == Time.time) continue;
-                if (t.TargetDestroyed) t.Kill();
-                else t.Goto(t.elapsed + Time.deltaTime, true);
+                try
+                {
+                    if (t.TargetDestroyed) t.Kill();
+                    else t.Goto(t.elapsed + Time.deltaTime, true);
+                }
+                catch (Exception x) { Debug.LogException(x); }
             }
             tweens.RemoveAll(t => t.done || t.nested);
         }

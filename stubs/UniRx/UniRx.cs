@@ -254,13 +254,14 @@ namespace UniRx
             foreach (var e in timers.ToArray())
             {
                 if (e.disposed || Time.time <= e.start || !Reached(e.due)) continue;
-                e.observer.OnNext(e.count++);
-                if (e.period < 0f)
+                bool once = e.period < 0f;
+                if (once) e.disposed = true; else e.due = Time.time + e.period;
+                try
                 {
-                    e.disposed = true;
-                    e.observer.OnCompleted();
+                    e.observer.OnNext(e.count++);
+                    if (once) e.observer.OnCompleted();
                 }
-                else e.due = Time.time + e.period;
+                catch (Exception x) { Debug.LogException(x); }
             }
             timers.RemoveAll(e => e.disposed);
         }
