@@ -50,13 +50,16 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>Copies every instance field below Component; references into the copied hierarchy are re-pointed.</summary>
+        /// <summary>Copies the instance fields below Component (of the game's own types only the serialised ones, as
+        /// Unity does; the rest keep the values the new instance started with); references into the copied
+        /// hierarchy are re-pointed.</summary>
         private static void CopyFields(Component from, Component to, Dictionary<object, object> map)
         {
             for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
                     if (t == typeof(Transform) && f.FieldType != typeof(Vector3) && f.FieldType != typeof(Quaternion)) continue;
+                    if (t.Assembly != typeof(Component).Assembly && !IsSerialized(f)) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
             FillSerialized(to);
@@ -85,13 +88,16 @@ namespace UnityEngine
             return v;
         }
 
+        private static bool IsSerialized(FieldInfo f) =>
+            !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
+
         /// <summary>A null public or [SerializeField] string, List or array field gets an empty value, as serialisation gives.</summary>
         internal static void FillSerialized(Component c)
         {
             for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+                    if (!IsSerialized(f)) continue;
                     if (f.GetValue(c) != null) continue;
                     Type ft = f.FieldType;
                     if (ft == typeof(string)) f.SetValue(c, "");
