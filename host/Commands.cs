@@ -132,7 +132,7 @@ public class Commands
         if (sb.Length == 0) sb.AppendLine("  (nothing shown)");
         foreach (GameObject go in name == null ? FrameLoop.AllGameObjects.ToList() : new List<GameObject>()) {
             AudioSource src = go.GetComponent<AudioSource>();
-            if (src != null && src.isPlaying) sb.AppendLine("  audio " + go.name + ": " + (src.clip != null ? src.clip.name : "playing"));
+            if (src != null && src.isPlaying) sb.AppendLine("  audio " + go.name + ": " + (src.clip != null ? src.clip.name : src.oneShotClip.name));
         }
         if (name == null) {
             for (int i = 0, n; i < seen.Count; i += n) {

@@ -247,8 +247,8 @@ public static class SceneBuilder
             tg.group = group;
             game.langTgls.Add(tg);
         }
-        audio.bgmSlider = Add<Slider>(settings.transform, "BgmSlider");
-        audio.sfxSlider = Add<Slider>(settings.transform, "SfxSlider");
+        audio.bgmSlider = VolSlider(settings.transform, "BgmSlider");
+        audio.sfxSlider = VolSlider(settings.transform, "SfxSlider");
         Btn(settings.transform, "QuitBtn", "Quit", game.quitApp);
         Btn(settings.transform, "SettingCloseBtn", "Close", () => settings.SetActive(false));
         game.settingPnl = settings;
@@ -342,6 +342,15 @@ public static class SceneBuilder
         go.transform.SetParent(parent, false);
         if (!active) go.SetActive(false);
         return go;
+    }
+
+    /// <summary>A volume slider whose track has the marks Vol0 … Vol10 to drag its handle onto.</summary>
+    static Slider VolSlider(Transform parent, string name)
+    {
+        var slider = Add<Slider>(parent, name);
+        ((RectTransform)slider.transform).sizeDelta = new Vector2(100, 10);
+        for (int i = 0; i <= 10; i++) Obj(slider.transform, "Vol" + i, true).transform.localPosition = new Vector3(i * 10, 0, 0);
+        return slider;
     }
 
     static T Add<T>(Transform parent, string name, bool active = true) where T : Component

@@ -223,7 +223,7 @@ public class DebugMgr : SingletonMonoBehaviour<DebugMgr> {
 
 
     public void addRandomItem() {
-        ItemAttr item    = SingletonMonoBehaviour<DngnMgr>.Instance.createRandomItem();
+        ItemAttr item    = SingletonMonoBehaviour<DngnMgr>.Instance.createRandomItem(1f);
         SingletonMonoBehaviour<PlayerMgr>.Instance.addItemToInv(item);
     }
 

@@ -89,6 +89,8 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
+        /// <summary>The rect's size; the pivot is taken at its left edge (the Slider's track starts there).</summary>
+        public Vector2 sizeDelta;
 
         public Vector2 anchoredPosition
         {

@@ -30,9 +30,13 @@ namespace UnityEngine.UI
         public string text = string.Empty;
     }
 
-    public class Selectable : MonoBehaviour
+    /// <summary>Takes pointer down and up itself (Unity's Selectable changes its look there; nothing is drawn here).</summary>
+    public class Selectable : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         public bool interactable = true;
+
+        public void OnPointerDown(PointerEventData e) { }
+        public void OnPointerUp(PointerEventData e) { }
 
         protected bool canAct => interactable && isActiveAndEnabled;
     }
@@ -110,7 +114,7 @@ namespace UnityEngine.UI
     }
 
     /// <summary>value stays within [minValue, maxValue]; a change invokes onValueChanged.</summary>
-    public class Slider : Selectable
+    public class Slider : Selectable, IDragHandler
     {
         public class SliderEvent : UnityEvent<float> { }
 
@@ -122,6 +126,13 @@ namespace UnityEngine.UI
         public float value { get => m_Value; set => Set(value); }
         public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
+
+        /// <summary>Dragging the handle moves the value to the pointer's place along the track (sizeDelta.x wide).</summary>
+        public void OnDrag(PointerEventData e)
+        {
+            float width = ((RectTransform)transform).sizeDelta.x;
+            if (width > 0) value = m_MinValue + (m_MaxValue - m_MinValue) * Mathf.Clamp01((e.position.x - transform.position.x) / width);
+        }
 
         private void Set(float v)
         {
