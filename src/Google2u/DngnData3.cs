@@ -21,9 +21,6 @@ namespace Google2u {
 			static NestedDngnData3 () { }
 			internal static readonly DngnData3 instance = new DngnData3();
 		}
-		public string[] rowNames = {
-		"f1", "f2", "f3", "f4", "f5", "f6", "f7", "f8", "f9", "f10",
-		};
 		public List<DngnData0Row> Rows = new List<DngnData0Row>();
 
 		DngnData3() {
@@ -43,36 +40,6 @@ namespace Google2u {
 			get {
 				return NestedDngnData3.instance;
 			}
-		}
-
-		public IGoogle2uRow GetGenRow( string in_RowString ) {
-			IGoogle2uRow retRow = null;
-			try {
-				retRow = Rows[(int)Enum.Parse(typeof(rowIds), in_RowString)];
-			} catch (System.ArgumentException) {
-				UnityEngine.Debug.LogError(in_RowString + " is not a member of the rowIds enumeration.");
-			}
-			return retRow;
-		}
-
-		public IGoogle2uRow GetGenRow( rowIds in_RowID ) {
-			IGoogle2uRow retRow = null;
-			try {
-				retRow = Rows[(int)in_RowID];
-			} catch (KeyNotFoundException e) {
-				UnityEngine.Debug.LogError(in_RowID + " not found: " + e.Message);
-			}
-			return retRow;
-		}
-
-		public DngnData0Row GetRow( rowIds in_RowID ) {
-			DngnData0Row retRow = null;
-			try {
-				retRow = Rows[(int)in_RowID];
-			} catch (KeyNotFoundException e) {
-				UnityEngine.Debug.LogError(in_RowID + " not found: " + e.Message);
-			}
-			return retRow;
 		}
 
 		public DngnData0Row GetRow( string in_RowString ) {

@@ -23,11 +23,6 @@ namespace Google2u {
 			static NestedDngnData4 () { }
 			internal static readonly DngnData4 instance = new DngnData4();
 		}
-		public string[] rowNames = {
-		"f1", "f2", "f3", "f4", "f5", "f6", "f7", "f8", "f9", "f10",
-		"f11", "f12", "f13", "f14", "f15", "f16", "f17", "f18", "f19", "f20",
-		"f21", "f22", "f23", "f24", "f25", "f26", "f27", "f28", "f29", "f30",
-		};
 		public List<DngnData0Row> Rows = new List<DngnData0Row>();
 
 		DngnData4() {
@@ -67,36 +62,6 @@ namespace Google2u {
 			get {
 				return NestedDngnData4.instance;
 			}
-		}
-
-		public IGoogle2uRow GetGenRow( string in_RowString ) {
-			IGoogle2uRow retRow = null;
-			try {
-				retRow = Rows[(int)Enum.Parse(typeof(rowIds), in_RowString)];
-			} catch (System.ArgumentException) {
-				UnityEngine.Debug.LogError(in_RowString + " is not a member of the rowIds enumeration.");
-			}
-			return retRow;
-		}
-
-		public IGoogle2uRow GetGenRow( rowIds in_RowID ) {
-			IGoogle2uRow retRow = null;
-			try {
-				retRow = Rows[(int)in_RowID];
-			} catch (KeyNotFoundException e) {
-				UnityEngine.Debug.LogError(in_RowID + " not found: " + e.Message);
-			}
-			return retRow;
-		}
-
-		public DngnData0Row GetRow( rowIds in_RowID ) {
-			DngnData0Row retRow = null;
-			try {
-				retRow = Rows[(int)in_RowID];
-			} catch (KeyNotFoundException e) {
-				UnityEngine.Debug.LogError(in_RowID + " not found: " + e.Message);
-			}
-			return retRow;
 		}
 
 		public DngnData0Row GetRow( string in_RowString ) {

@@ -25,13 +25,6 @@ namespace Google2u {
 			static NestedDngnData5 () { }
 			internal static readonly DngnData5 instance = new DngnData5();
 		}
-		public string[] rowNames = {
-		"f1", "f2", "f3", "f4", "f5", "f6", "f7", "f8", "f9", "f10",
-		"f11", "f12", "f13", "f14", "f15", "f16", "f17", "f18", "f19", "f20",
-		"f21", "f22", "f23", "f24", "f25", "f26", "f27", "f28", "f29", "f30",
-		"f31", "f32", "f33", "f34", "f35", "f36", "f37", "f38", "f39", "f40",
-		"f41", "f42", "f43", "f44", "f45", "f46", "f47", "f48", "f49", "f50",
-		};
 		public List<DngnData0Row> Rows = new List<DngnData0Row>();
 
 		DngnData5() {
@@ -91,36 +84,6 @@ namespace Google2u {
 			get {
 				return NestedDngnData5.instance;
 			}
-		}
-
-		public IGoogle2uRow GetGenRow( string in_RowString ) {
-			IGoogle2uRow retRow = null;
-			try {
-				retRow = Rows[(int)Enum.Parse(typeof(rowIds), in_RowString)];
-			} catch (System.ArgumentException) {
-				UnityEngine.Debug.LogError(in_RowString + " is not a member of the rowIds enumeration.");
-			}
-			return retRow;
-		}
-
-		public IGoogle2uRow GetGenRow( rowIds in_RowID ) {
-			IGoogle2uRow retRow = null;
-			try {
-				retRow = Rows[(int)in_RowID];
-			} catch (KeyNotFoundException e) {
-				UnityEngine.Debug.LogError(in_RowID + " not found: " + e.Message);
-			}
-			return retRow;
-		}
-
-		public DngnData0Row GetRow( rowIds in_RowID ) {
-			DngnData0Row retRow = null;
-			try {
-				retRow = Rows[(int)in_RowID];
-			} catch (KeyNotFoundException e) {
-				UnityEngine.Debug.LogError(in_RowID + " not found: " + e.Message);
-			}
-			return retRow;
 		}
 
 		public DngnData0Row GetRow( string in_RowString ) {
