@@ -216,11 +216,11 @@ public class JobsStartAndRunTests : StartAndRunTest
     }
 
     [Fact]
-    public void Job11_TapOnEnemyHitsItTheRangeAndItStrikesBack()
+    public void Job11_TapOnEnemyHitsItAndTheRangeStrikesBackAndKillsCount()
     {
         Run();
         Calm();
-        Player.eva = 0;
+        Player.eva = Player.criRate = 0;
         var weapon = new ItemAttr();
         weapon.setEqp(EqpData.Instance.GetRow("Weapon2"));
         weapon.addMod(ModType.xPlant);
@@ -230,15 +230,19 @@ public class JobsStartAndRunTests : StartAndRunTest
         EnemyAttr mouse = Lay(24, enm: Enemy("enemy1")).getEnemy();
         mouse.mhp = mouse.chp = 999;
         Lay(17, enm: Enemy("enemy0"));
+        EnemyAttr midBoss = Lay(31, enm: Enemy("elite2")).getEnemy();
+        midBoss.enmType = EnemyType.MidBoss;
+        midBoss.chp = 1;
         Do("click Tile24", "wait 1");
         string seen = Look();
         Assert.Contains("seen popup: \"Effective x1.5", seen);
-        Assert.Contains("对老鼠造成", seen);
+        Assert.Contains("seen popup: \"" + (999 - mouse.chp) + "\"", seen);
         Assert.Contains("老鼠对你造成", seen);
         Assert.Contains("打败了绿草史莱姆", seen);
         Assert.Contains("获得1点经验值", seen);
         Assert.DoesNotContain("enemy", Look("Tile17"));
-        Assert.Equal(1, Dngn.enemyTotal);
+        Assert.Contains("[exit0]", Look("Tile31"));
+        Assert.Equal((1, 1), (Dngn.enemyTotal, Dngn.eliteTotal));
     }
 
     [Fact]
@@ -261,7 +265,7 @@ public class JobsStartAndRunTests : StartAndRunTest
     }
 
     [Fact]
-    public void Job13_StairDoorAndPortalLeadOnSavingTheRun()
+    public void Job13_StairDoorAndABossPortalLeadOnSavingTheRun()
     {
         Run();
         int stair = Dngn.tileAttrs.FindIndex(t => t.HasStair);
@@ -275,7 +279,12 @@ public class JobsStartAndRunTests : StartAndRunTest
         Assert.Contains("seen FloorMsg: \"草原 - 初级 2F - Side1\"", Look());
         Assert.Equal(1, ES2.Load<int>("temp01?tag=crntDoorNum"));
         int portal = Dngn.tileAttrs.FindIndex(t => t.HasGround && !t.HasStair);
-        Lay(portal, (int)GroundType.portal);
+        EnemyAttr boss = Lay(portal, enm: Enemy("boss0")).getEnemy();
+        boss.enmType = EnemyType.Boss;
+        boss.chp = 1;
+        Player.hit = 2;
+        Do("click Tile" + portal);
+        Assert.Contains("[exit2]", Look("Tile" + portal));
         Do("click Tile" + portal, "wait 1");
         string result = Look();
         Assert.Contains("seen AlartMsg: \"草原 - 中级解锁了\"", result);
