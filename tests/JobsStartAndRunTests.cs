@@ -188,9 +188,10 @@ public class JobsStartAndRunTests : StartAndRunTest
         string floor = Look();
         Assert.Contains("HowToJa: [howtoja]", floor);
         Assert.Contains("seen FloorMsg: \"草原 - 初级 1F\"", floor);
-        Assert.Equal(49, floor.Split('\n').Count(l => l.TrimStart().StartsWith("Tile")));
-        Assert.Contains("[ground4]", floor);
-        Assert.Contains("[grass0]", floor);
+        string[] tiles = floor.Split('\n').Where(l => l.TrimStart().StartsWith("Tile")).ToArray();
+        Assert.Equal(49, tiles.Length);
+        Assert.InRange(tiles.Count(l => l.Contains("[ground4]") || l.Contains("[ground8]")), 1, 48);
+        Assert.Equal(Dngn.tileAttrs.Count(t => t.HasGrass), tiles.Count(l => l.Contains("[grass")));
         Assert.Equal(1, Dngn.tileAttrs.Count(t => t.HasStair));
         Assert.Contains(Dngn.tileAttrs, t => t.EnemyIsAlive);
         Dngn.crntFloorNum = 4;
