@@ -309,7 +309,7 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 		}
 
 		//補正
-		if (crntFloorData.IsBossOrMidBoss) {
+		if (crntFloorData.IsBossOrMidBoss && tGroundTypes[tDoorIndex] == GroundType.door) {
 			tGroundTypes[tDoorIndex] = GroundType.ground;
 		}
 
@@ -974,18 +974,14 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 				setTilePnl();
 
 				SingletonMonoBehaviour<SaveMgr>.Instance.saveContinueData();
-			}
-
-			if (tileAttrs[tileID].HasDoor) {
+			} else if (tileAttrs[tileID].HasDoor) {
 				// The door counter rises before regenerating so the new side floor uses the higher
 				// rates.
 				crntDoorNum++;
 				resetFieldFlags();
 				setTilePnl();
 				SingletonMonoBehaviour<SaveMgr>.Instance.saveContinueData();
-			}
-
-			if (tileAttrs[tileID].HasPortal) {
+			} else if (tileAttrs[tileID].HasPortal) {
 				unlockNextDngn();
 				SingletonMonoBehaviour<ViewMgr>.Instance.showResultPnl();
 			}

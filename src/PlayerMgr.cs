@@ -264,6 +264,7 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 		criDmg = c._criDmg;
 		weedSkl = GameMgr.tStrToEnum<ItemFx>(c._weedSkl);
 		weedVal = c._weedVal;
+		starveSpd = c._starve;
 		perkList.Clear();
 		perkList.AddRange(c._perkItem);
 		crntLv = 1;
@@ -295,6 +296,7 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 		criDmg = c._criDmg;
 		weedSkl = GameMgr.tStrToEnum<ItemFx>(c._weedSkl);
 		weedVal = c._weedVal;
+		starveSpd = c._starve;
 		perkList.Clear();
 		perkList.AddRange(c._perkItem);
 		// Only the level is carried across the move, so the threshold is rebuilt from it. crntExp,
