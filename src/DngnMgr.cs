@@ -368,6 +368,8 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 						ia.IsUnknown = true;
 					}
 
+					tCntnAttr.IsCursed = ia.IsCursed;
+					tCntnAttr.IsUnknown = ia.IsUnknown;
 					ia = tCntnAttr;
 
 				} else {
