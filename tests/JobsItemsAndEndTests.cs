@@ -56,12 +56,14 @@ public abstract class JobItemsTest : GameTest
     }
 
     /// <summary>What the program writes to the console (the ad stand-in's lines) while the commands run.</summary>
-    protected string Console(params string[] lines)
+    protected string Console(params string[] lines) => Said(() => Do(lines));
+
+    protected static string Said(Action act)
     {
         TextWriter old = System.Console.Out;
         var sw = new StringWriter();
         System.Console.SetOut(sw);
-        try { Do(lines); } finally { System.Console.SetOut(old); }
+        try { act(); } finally { System.Console.SetOut(old); }
         return sw.ToString();
     }
 }
