@@ -115,6 +115,7 @@ public class DispelPnlCtrl : MonoBehaviour {
 					break;
 				case InvType.cntn:
 					SingletonMonoBehaviour<PlayerMgr>.Instance.cntnPnl.removeItemFromCntn(thisItem);
+					SingletonMonoBehaviour<PlayerMgr>.Instance.updateInvBtns();
 					break;
 			}
 			SingletonMonoBehaviour<PlayerMgr>.Instance.dragDone();

@@ -111,6 +111,7 @@ public class IdentifyPnlCtrl : MonoBehaviour {
 					break;
 				case InvType.cntn:
 					SingletonMonoBehaviour<PlayerMgr>.Instance.cntnPnl.removeItemFromCntn(thisItem);
+					SingletonMonoBehaviour<PlayerMgr>.Instance.updateInvBtns();
 					break;
 			}
 			SingletonMonoBehaviour<PlayerMgr>.Instance.dragDone();

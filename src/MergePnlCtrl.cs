@@ -132,6 +132,7 @@ public class MergePnlCtrl : MonoBehaviour
                     break;
                 case InvType.cntn:
                     SingletonMonoBehaviour<PlayerMgr>.Instance.cntnPnl.removeItemFromCntn(ia);
+                    SingletonMonoBehaviour<PlayerMgr>.Instance.updateInvBtns();
                     break;
             }
             SingletonMonoBehaviour<PlayerMgr>.Instance.dragDone();
@@ -172,6 +173,7 @@ public class MergePnlCtrl : MonoBehaviour
                     break;
                 case InvType.cntn:
                     SingletonMonoBehaviour<PlayerMgr>.Instance.cntnPnl.removeItemFromCntn(ia);
+                    SingletonMonoBehaviour<PlayerMgr>.Instance.updateInvBtns();
                     break;
             }
             SingletonMonoBehaviour<PlayerMgr>.Instance.dragDone();
