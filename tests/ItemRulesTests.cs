@@ -231,6 +231,25 @@ public class RuleItemBookTests : JobItemsTest
     }
 
     [Fact]
+    public void RuleAnItemDroppedFromAContainerOntoABookLeavesTheContainersCountAtOnce()
+    {
+        Run();
+        var pot = (CntnAttr)Item("pot0");
+        for (int i = 0; i < 4; i++) pot.addItemToCntn(Eqp("Weapon1", 0, false));
+        Item("meld0");
+        Item("identify0");
+        Item("dispel0");
+        Do("click InvBtn0", "click InvBtn1", "drag CntnSlot0 MergeBg");
+        Assert.Contains("LRTMP=\"3/4\"", Look("InvBtn0"));
+        Do("drag CntnSlot1 MergeBg");
+        Assert.Contains("LRTMP=\"2/4\"", Look("InvBtn0"));
+        Do("click MergeCancelBtn", "click InvBtn2", "drag CntnSlot2 IdentifyBg");
+        Assert.Contains("LRTMP=\"1/4\"", Look("InvBtn0"));
+        Do("click IdentifyCancelBtn", "click InvBtn3", "drag CntnSlot3 DispelBg");
+        Assert.Contains("LRTMP=\"0/4\"", Look("InvBtn0"));
+    }
+
+    [Fact]
     public void RuleIdentifyAndDispelReturnTheirItemsOnCancelAndWhenDone()
     {
         Run();
