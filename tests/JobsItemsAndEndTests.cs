@@ -298,10 +298,9 @@ public class JobsItemsAndEndTests : JobItemsTest
         Do("click InvBtn0");
         Assert.Contains("CntnSlot0: [asset69]", Look("CntnPnl"));
         Start();
-        Do("click StartPnl", "click ContinueOkBtn", "click PlayerMenuBtn", "click GiveUpBtn");
-        Start();
-        Do("click StartPnl");
+        Do("click StartPnl", "click ContinueNgBtn");
         Assert.False(Obj("ContinuePnl").activeSelf);
+        Assert.False(ES2.Exists("temp01"));
     }
 
     [Fact]
@@ -310,6 +309,7 @@ public class JobsItemsAndEndTests : JobItemsTest
         Player.unlockChar(3);
         Dngn.dngnUnlockFlgs[1] = 1;
         Run();
+        Player.cGrassNum = 50;
         Do("click PlayerMenuBtn", "click GiveUpBtn", "wait 1");
         Assert.True(ES2.Exists("save01?tag=timeStamp"));
         Assert.False(ES2.Exists("save00?tag=timeStamp"));
@@ -317,6 +317,7 @@ public class JobsItemsAndEndTests : JobItemsTest
         Start();
         Do("click StartPnl", "click CrntCharBtn");
         Assert.Contains("草原 - 中级", Look("MainMenu"));
+        Assert.Contains("StoneTMP: \"[asset267]10\"", Look("MainMenu"));
         Assert.DoesNotContain("CharBtn3: [char3_0 black]", Look("CharSel"));
         Assert.Equal(1, Player.playTime);
         Do("click CharOkBtn", "click MenuTile8", "click EnterBtn");
