@@ -104,6 +104,9 @@ public class DigMazeImpl : MonoBehaviour {
 /// </summary>
 public class EnterClickImpl: MonoBehaviour, IPointerEnterHandler, IPointerClickHandler{
     Toggle thisTgl;
+    void Awake(){
+        thisTgl=gameObject.GetComponent<Toggle>();
+    }
     
     private Subject<Unit> clickTglSbj=new Subject<Unit>();
     public IObservable<Unit> OnClick {
