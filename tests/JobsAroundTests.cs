@@ -105,8 +105,9 @@ public class JobDebugMenuTests : JobAroundTest
             Assert.Contains("\"" + n + "\"", rows);
 
         StartRun();
+        Do("click TestBtn0", "click TestBtn2");                                // next floor, door
         TileAttr before = Mgr<DngnMgr>().tileAttrs[0];
-        Do("click TestBtn0", "click TestBtn2", "click TestBtn1");              // next floor, door, new floor
+        Do("click TestBtn1");                                                  // new floor
         Assert.Contains("\"2F - 1\"", Look("FloorTMP"));
         Assert.DoesNotContain(before, Mgr<DngnMgr>().tileAttrs);
         Assert.Contains("seen FloorMsg: \"草原 - 初级 2F - Side1\"", Look());
