@@ -83,11 +83,11 @@ public class StateMachine<T> where T : struct
     }
     // The old state's Complete runs first. The new state's Start runs after wait seconds, but
     // Update already goes to it. An unknown key throws.
-    crntSB = stateTable[key];
+    StateBehaviour newSB = crntSB = stateTable[key];
     crntState = key;
 
     Observable.Timer(TimeSpan.FromSeconds(wait)).Subscribe(w=>{
-			crntSB.Start();
+			newSB.Start();
 		});
   }
 

@@ -53,6 +53,11 @@ public class PartStateMachineTests : PartTest
         Cmd.Frames(0.1f);
         Assert.Equal(S.Run, sm.GetState());
         Assert.Equal(new[] { "walk done", "run start" }, log.Skip(2));
+
+        sm.SetState(S.Walk, 0f, 0.5f);                        // a state waiting for its Start
+        sm.SetState(S.Run);                                   // left before the wait ends
+        Cmd.Frames(0.6f);
+        Assert.Equal(new[] { "walk done", "run start", "walk start" }, log.Skip(4));
     }
 }
 
