@@ -9,8 +9,6 @@ using Xunit;
 
 public abstract class JobAroundTest : GameTest
 {
-    protected void StartRun() => Do("click StartPnl", "click MenuTile8", "click MenuTile8", "click EnterBtn");
-
     /// <summary>A click as the host's, followed by fewer frames than its second, to catch what lasts less.</summary>
     protected void Tap(string name, float seconds)
     {
@@ -31,7 +29,7 @@ public class JobMessagesTests : JobAroundTest
     [Fact]
     public void BannersSlideAndEndOnTapPopupsRiseAndVanishLogLinesComeOneByOne()
     {
-        StartRun();
+        Run();
         Assert.Contains("seen FloorMsg: \"草原 - 初级 1F\"", Look());
 
         GrassOn(0, 1, 2, 3, 4);
@@ -104,7 +102,7 @@ public class JobDebugMenuTests : JobAroundTest
         foreach (string n in "backToTitle showBanner deleteData gotoNextFloor refreshFloor enterDoor addRandomItem addEXP immunity addBooks initInv unlockAllChar".Split(' '))
             Assert.Contains("\"" + n + "\"", rows);
 
-        StartRun();
+        Run();
         Do("click TestBtn0", "click TestBtn2");                                // next floor, door
         TileAttr before = Mgr<DngnMgr>().tileAttrs[0];
         Do("click TestBtn1");                                                  // new floor
@@ -126,11 +124,7 @@ public class JobDebugMenuTests : JobAroundTest
         Mgr<PlayerMgr>().giveDmgToPlayer(hit);
         Assert.Equal(hp, Look("HpTMP"));
 
-        var console = new StringWriter();
-        TextWriter stdout = Console.Out;
-        Console.SetOut(console);
-        try { Do("click DebugBtn1", "click DebugBtn1"); } finally { Console.SetOut(stdout); }   // banner off, on
-        Assert.Contains("[ad] banner shown", console.ToString());
+        Assert.Contains("[ad] banner shown", Console("click DebugBtn1", "click DebugBtn1"));   // banner off, on
         Assert.Contains("seen AlartMsg: \"bannerIsOn:False\"", Look());
 
         Do("click TestBtn8", "click DebugBtn0");                               // unlock heroes, back to title

@@ -6,27 +6,13 @@ using System.Linq;
 using Google2u;
 using Xunit;
 
-/// <summary>The few helpers the item tests share: a run, items, tiles.</summary>
+/// <summary>The item tests play on a floor with no enemy, and make equipment.</summary>
 public abstract class JobItemsTest : GameTest
 {
-    protected DngnMgr Dngn => Mgr<DngnMgr>();
-    protected PlayerMgr Player => Mgr<PlayerMgr>();
-
-    /// <summary>Title, dungeon 0 without a perk, how-to closed, no enemy on the floor.</summary>
-    protected void Run()
+    protected new void Run()
     {
-        Do("click StartPnl", "click MenuTile8", "click EnterBtn", "click HowToJaCloseBtn");
-        Dngn.tileAttrs.ForEach(t => t.removeEnemy());
-    }
-
-    /// <summary>An item of the item table (a container gets 4 slots), given to the hero when asked.</summary>
-    protected ItemAttr Item(string id, bool give = true)
-    {
-        ItemDataRow row = ItemData.Instance.GetRow(id);
-        ItemAttr ia = row._itemType == "cntn" ? new CntnAttr { maxCntnSize = 4 } : new ItemAttr();
-        ia.setItemAttr(row, 1);
-        if (give) Player.addItemToInv(ia);
-        return ia;
+        base.Run();
+        Calm();
     }
 
     /// <summary>A weapon or shield of the equipment table with the given forge level, given to the hero when asked.</summary>
@@ -37,34 +23,6 @@ public abstract class JobItemsTest : GameTest
         ia.forgeNum = forge;
         if (give) Player.addItemToInv(ia);
         return ia;
-    }
-
-    /// <summary>Lays tile i out anew (plain ground by default) and redraws it.</summary>
-    protected TileAttr Lay(int i, int gnd = 0, int grs = 0, ItemAttr obj = null, EnemyAttr enm = null)
-    {
-        Dngn.tileAttrs[i].setTile(gnd, obj, enm, grs);
-        Dngn.tilePnl.tileBtns[i].setBtn(Dngn.tileAttrs[i]);
-        return Dngn.tileAttrs[i];
-    }
-
-    protected static EnemyAttr Enemy(string id, int hp = 0)
-    {
-        var e = new EnemyAttr();
-        e.setEnemy(EnemyData.Instance.GetRow(id));
-        if (hp > 0) e.mhp = e.chp = hp;
-        return e;
-    }
-
-    /// <summary>What the program writes to the console (the ad stand-in's lines) while the commands run.</summary>
-    protected string Console(params string[] lines) => Said(() => Do(lines));
-
-    protected static string Said(Action act)
-    {
-        TextWriter old = System.Console.Out;
-        var sw = new StringWriter();
-        System.Console.SetOut(sw);
-        try { act(); } finally { System.Console.SetOut(old); }
-        return sw.ToString();
     }
 }
 

@@ -7,52 +7,7 @@ using Google2u;
 using UnityEngine;
 using Xunit;
 
-/// <summary>A base with the few helpers the start-and-run tests share.</summary>
-public abstract class StartAndRunTest : GameTest
-{
-    protected DngnMgr Dngn => Mgr<DngnMgr>();
-    protected PlayerMgr Player => Mgr<PlayerMgr>();
-
-    /// <summary>Title, dungeon 0 without a perk, how-to closed.</summary>
-    protected void Run() => Do("click StartPnl", "click MenuTile8", "click EnterBtn", "click HowToJaCloseBtn");
-
-    /// <summary>Lays tile i out anew (plain ground by default) and redraws it.</summary>
-    protected TileAttr Lay(int i, int gnd = 0, int grs = 0, ItemAttr obj = null, EnemyAttr enm = null)
-    {
-        Dngn.tileAttrs[i].setTile(gnd, obj, enm, grs);
-        Dngn.tilePnl.tileBtns[i].setBtn(Dngn.tileAttrs[i]);
-        return Dngn.tileAttrs[i];
-    }
-
-    /// <summary>Takes every enemy off the floor so that only the test's own act.</summary>
-    protected void Calm() => Dngn.tileAttrs.ForEach(t => t.removeEnemy());
-
-    protected static EnemyAttr Enemy(string id)
-    {
-        var e = new EnemyAttr();
-        e.setEnemy(EnemyData.Instance.GetRow(id));
-        return e;
-    }
-
-    protected static ItemAttr Item(string id)
-    {
-        var ia = new ItemAttr();
-        ia.setItemAttr(ItemData.Instance.GetRow(id), 1);
-        return ia;
-    }
-
-    /// <summary>What the program writes to the console (the ad stand-in's lines) while the commands run.</summary>
-    protected string Console(params string[] lines)
-    {
-        TextWriter old = System.Console.Out;
-        var sw = new StringWriter();
-        System.Console.SetOut(sw);
-        try { Do(lines); } finally { System.Console.SetOut(old); }
-        return sw.ToString();
-    }
-}
-
-public class JobsStartAndRunTests : StartAndRunTest
+public class JobsStartAndRunTests : GameTest
 {
     [Fact]
     public void Job01_BootLoadsTheNewestSlotThenShowsTheTitle()
@@ -251,13 +206,13 @@ public class JobsStartAndRunTests : StartAndRunTest
     {
         Run();
         Calm();
-        Lay(24, obj: Item("food4"));
+        Lay(24, obj: Item("food4", false));
         Do("click Tile24");
         Assert.Contains("[asset69]", Look("InvBtn0"));
         Assert.Contains("ItemInfoTMP: \"肉 : 饱腹度回复90。\"", Look());
         Assert.Contains("肉拾取获得", Look("Log"));
-        for (int i = 1; i < 8; i++) Player.addItemToInv(Item("weed0"));
-        Lay(24, obj: Item("food4"));
+        for (int i = 1; i < 8; i++) Item("weed0");
+        Lay(24, obj: Item("food4", false));
         string turn = Look("TurnTMP");
         Do("click Tile24");
         Assert.Contains("AlartMsg: \"Full Inventory\"", Look());

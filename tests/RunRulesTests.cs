@@ -5,7 +5,7 @@ using System.Linq;
 using Google2u;
 using Xunit;
 
-public class RulesRunTests : StartAndRunTest
+public class RulesRunTests : GameTest
 {
     static AtkAttr Atk(int dmg, bool trueDmg, params ModType[] mods)
     {

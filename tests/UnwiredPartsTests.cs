@@ -489,9 +489,9 @@ public class PartSaveMgrTests : PartTest
         Mgr<SaveMgr>().safeSave();                            // after a first start, slot 1
         Cmd.Frames(0.5f);
         var log = new StringWriter();
-        TextWriter stderr = Console.Error;
-        Console.SetError(log);
-        try { Mgr<SaveMgr>().referRxSaveData<int>("playTime"); } finally { Console.SetError(stderr); }
+        TextWriter stderr = System.Console.Error;
+        System.Console.SetError(log);
+        try { Mgr<SaveMgr>().referRxSaveData<int>("playTime"); } finally { System.Console.SetError(stderr); }
         Assert.Contains("playTime\nslot0 : not exist.\nslot1 : 12\nslot2 : not exist.", log.ToString().Replace("\r", ""));
     }
 }
@@ -501,12 +501,9 @@ public class PartAdMgrTests : PartTest
     [Fact]
     public void ShowVideoAdPlaysAUnityAdsVideo()
     {
-        var console = new StringWriter();
-        TextWriter stdout = Console.Out;
-        Console.SetOut(console);
-        bool started;
-        try { started = Mgr<AdMgr>().showVideoAd(); } finally { Console.SetOut(stdout); }
+        bool started = false;
+        string said = Said(() => started = Mgr<AdMgr>().showVideoAd());
         Assert.True(started);
-        Assert.Contains("[ad] video shown (rewardedVideo)", console.ToString());
+        Assert.Contains("[ad] video shown (rewardedVideo)", said);
     }
 }
