@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop (UnityEngine): FrameLoop runs frames on game time
-// (life-cycle messages, coroutines, end-of-frame destroys), plus Coroutine and the yield
-// instructions. The host and the tests drive it; nothing runs on its own.
+// (life-cycle messages, coroutines, end-of-frame destroys), plus Coroutine and WaitForSeconds.
+// The host and the tests drive it; nothing runs on its own.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,17 +17,13 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal int waitFrame;
         internal double waitUntil;
-        internal Coroutine waitFor;
-        internal bool endOfFrame, done;
+        internal bool done;
     }
 
     public static class FrameLoop
@@ -41,15 +37,7 @@ namespace UnityEngine
         /// <summary>Live GameObjects, active or not, in creation order (a snapshot).</summary>
         public static IEnumerable<GameObject> AllGameObjects => all.ToArray();
 
-        public static void RunFrames(int n) { for (int i = 0; i < n; i++) Step(); }
-
-        public static void RunSeconds(float s)
-        {
-            double end = now + s;
-            while (now + 1e-6 < end) Step();
-        }
-
-        /// <summary>One frame: Start, Update, coroutines, LateUpdate, end-of-frame coroutines, destroys.</summary>
+        /// <summary>One frame: Start, Update, coroutines, LateUpdate, destroys.</summary>
         public static void Step()
         {
             float dt = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
@@ -62,12 +50,9 @@ namespace UnityEngine
             foreach (Behaviour b in LiveBehaviours())
                 if (b.live && b.started) Send(b, "Update");
             foreach (Coroutine co in coroutines.ToArray())
-                if (!co.done && !co.endOfFrame && co.waitFrame < Time.frameCount && now + 1e-4 >= co.waitUntil
-                    && (co.waitFor == null || co.waitFor.done)) Advance(co);
+                if (!co.done && co.waitFrame < Time.frameCount && now + 1e-4 >= co.waitUntil) Advance(co);
             foreach (Behaviour b in LiveBehaviours())
                 if (b.live && b.started) Send(b, "LateUpdate");
-            foreach (Coroutine co in coroutines.ToArray())
-                if (!co.done && co.endOfFrame) { co.endOfFrame = false; Advance(co); }
             coroutines.RemoveAll(co => co.done);
             while (pendingDestroy.Count > 0)
             {
@@ -128,7 +113,7 @@ namespace UnityEngine
         {
             if (b.destroyed) return;
             if (!b.awoken && b.go.activeInHierarchy) { b.awoken = true; Send(b, "Awake"); }
-            bool want = b.awoken && b.enabled && b.go.activeInHierarchy && !b.destroyed;
+            bool want = b.awoken && b.enabled && b.go.activeInHierarchy;
             if (want != b.live)
             {
                 b.live = want;
@@ -189,7 +174,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, routine = routine };
+            var co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             coroutines.Add(co);
             Advance(co);
@@ -204,7 +189,6 @@ namespace UnityEngine
         /// <summary>Runs the coroutine to its next wait; a yielded IEnumerator runs nested to its end first.</summary>
         private static void Advance(Coroutine co)
         {
-            co.waitFor = null;
             co.waitUntil = 0;
             while (co.stack.Count > 0)
             {
@@ -218,8 +202,6 @@ namespace UnityEngine
                 co.waitFrame = Time.frameCount;
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 if (y is WaitForSeconds w) co.waitUntil = now + w.seconds;
-                else if (y is WaitForEndOfFrame) co.endOfFrame = true;
-                else if (y is Coroutine other) co.waitFor = other;
                 return;
             }
             co.done = true;

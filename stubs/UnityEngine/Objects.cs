@@ -177,7 +177,6 @@ namespace UnityEngine
         /// <summary>Runs the routine to its first yield at once; null (with an error) on an inactive object.</summary>
         public Coroutine StartCoroutine(IEnumerator routine) => FrameLoop.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) => FrameLoop.StopCoroutines(co => co == routine);
-        public void StopCoroutine(IEnumerator routine) => FrameLoop.StopCoroutines(co => co.routine == routine);
         public void StopAllCoroutines() => FrameLoop.StopCoroutines(co => co.owner == this);
     }
 }
