@@ -11,19 +11,16 @@ namespace UnityEngine
     {
         private const BindingFlags Fields = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, (Vector3 pos, Quaternion rot)? place)
+        internal static GameObject Clone(GameObject source, (Vector3 pos, Quaternion rot)? place)
         {
-            GameObject source = original is Component oc ? oc.gameObject : original as GameObject;
-            if (source == null) return original.CloneAsset();
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject root = CopyTree(source, map);
             foreach (KeyValuePair<object, object> pair in map)
                 if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
             root.name = source.name + "(Clone)";
             if (place != null) { root.transform.position = place.Value.pos; root.transform.rotation = place.Value.rot; }
-            if (parent != null) root.transform.SetParent(parent, worldPositionStays);
             root.SetActive(source.activeSelf);
-            return (Object)map[original];
+            return root;
         }
 
         /// <summary>New objects for the object and its children, inactive root, fields not yet copied.</summary>

@@ -11,12 +11,11 @@ namespace UnityEngine
     public class Object
     {
         private static int nextId;
-        private int instanceId = ++nextId;
+        private readonly int instanceId = ++nextId;
         private string objName = "";
         internal bool destroyed;
 
         public virtual string name { get => objName; set => objName = value; }
-        public int GetInstanceID() => instanceId;
         public override string ToString() => name + " (" + GetType().Name + ")";
         public override bool Equals(object o) => o is Object other ? this == other : o == null && IsNull(this);
         public override int GetHashCode() => instanceId;
@@ -26,22 +25,8 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !IsNull(o);
 
-        internal Object CloneAsset()
-        {
-            Object copy = (Object)MemberwiseClone();
-            copy.instanceId = ++nextId;
-            return copy;
-        }
-
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null);
-        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            (T)Cloner.Clone(original, parent, worldPositionStays, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Cloner.Clone(original, null, false, (position, rotation));
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Cloner.Clone(original, parent, true, (position, rotation));
+        public static GameObject Instantiate(GameObject original) => Cloner.Clone(original, null);
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, (position, rotation));
 
         /// <summary>Removes the object (a GameObject with its children, or one component) at the end of the frame.</summary>
         public static void Destroy(Object obj) { if (obj != null) FrameLoop.pendingDestroy.Add(obj); }
@@ -65,8 +50,6 @@ namespace UnityEngine
         internal bool dying;
         private readonly Transform tr;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -74,11 +57,6 @@ namespace UnityEngine
             tr.go = this;
             components.Add(tr);
             FrameLoop.all.Add(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
         }
 
         public Transform transform => tr;
@@ -111,37 +89,20 @@ namespace UnityEngine
             return default;
         }
 
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         /// <summary>This object's components first (active or not), then active children's, depth first.</summary>
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        public T GetComponentInChildren<T>()
         {
             T own = GetComponent<T>();
             if (own != null) return own;
             foreach (Transform child in tr.children)
-                if (includeInactive || child.go.activeInHierarchy)
+                if (child.go.activeInHierarchy)
                 {
-                    T found = child.go.GetComponentInChildren<T>(includeInactive);
+                    T found = child.go.GetComponentInChildren<T>();
                     if (found != null) return found;
                 }
             return default;
-        }
-
-        /// <summary>An active object by name, or by path from a root ("Canvas/Dngn").</summary>
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in FrameLoop.all)
-            {
-                if (!go.activeInHierarchy) continue;
-                if (go.name == name) return go;
-                if (go.tr.parentT == null && name.StartsWith(go.name + "/"))
-                {
-                    Transform t = go.tr.Find(name.Substring(go.name.Length + 1));
-                    if (t != null && t.go.activeInHierarchy) return t.go;
-                }
-            }
-            return null;
         }
     }
 
@@ -154,9 +115,8 @@ namespace UnityEngine
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
+        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
     }
 
     public class Behaviour : Component
