@@ -11,22 +11,14 @@ namespace UniRx.Triggers
 {
     public abstract class ObservablePointerTriggerBase : MonoBehaviour
     {
-        // The subject is kept with its owner, so a copy made by Instantiate starts with none of its own.
-        sealed class Holder { public object owner; public Subject<PointerEventData> subject = new Subject<PointerEventData>(); }
-        Holder holder;
+        // Not serialised, so a copy made by Instantiate starts with no subject of its own.
+        [NonSerialized] Subject<PointerEventData> subject;
 
-        internal IObservable<PointerEventData> Stream
-        {
-            get
-            {
-                if (holder == null || !ReferenceEquals(holder.owner, this)) holder = new Holder { owner = this };
-                return holder.subject;
-            }
-        }
+        internal IObservable<PointerEventData> Stream => subject ?? (subject = new Subject<PointerEventData>());
 
         protected void Push(PointerEventData eventData)
         {
-            if (holder != null && ReferenceEquals(holder.owner, this)) holder.subject.OnNext(eventData);
+            if (subject != null) subject.OnNext(eventData);
         }
     }
 

@@ -47,16 +47,16 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>Copies the instance fields below Component (of the game's own types only the serialised ones, as
-        /// Unity does; the rest keep the values the new instance started with); references into the copied
-        /// hierarchy are re-pointed.</summary>
+        /// <summary>Copies the instance fields below Component (none marked [NonSerialized], and of the game's own
+        /// types only the serialised ones, as Unity does; the rest keep the values the new instance started with);
+        /// references into the copied hierarchy are re-pointed.</summary>
         private static void CopyFields(Component from, Component to, Dictionary<object, object> map)
         {
             for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
                     if (t == typeof(Transform) && f.FieldType != typeof(Vector3) && f.FieldType != typeof(Quaternion)) continue;
-                    if (t.Assembly != typeof(Component).Assembly && !IsSerialized(f)) continue;
+                    if (f.IsNotSerialized || t.Assembly != typeof(Component).Assembly && !IsSerialized(f)) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
             FillSerialized(to);
