@@ -8,8 +8,6 @@ namespace TMPro
     {
         public string text = string.Empty;
 
-        public float alpha { get => color.a; set => color.a = value; }
-
         public void SetText(string sourceText) { text = sourceText; }
     }
 

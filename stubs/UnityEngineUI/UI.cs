@@ -10,7 +10,6 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
     }
 
     public class MaskableGraphic : Graphic
@@ -63,7 +62,19 @@ namespace UnityEngine.UI
         private bool m_IsOn;
         private ToggleGroup m_Group;
 
-        public bool isOn { get => m_IsOn; set => Set(value, true); }
+        /// <summary>The last toggle on in its group stays on; a change invokes onValueChanged.</summary>
+        public bool isOn
+        {
+            get => m_IsOn;
+            set
+            {
+                if (m_IsOn == value) return;
+                if (!value && m_Group != null && !m_Group.AnyOtherOn(this)) return;
+                m_IsOn = value;
+                if (value && m_Group != null) m_Group.TurnOthersOff(this);
+                onValueChanged.Invoke(value);
+            }
+        }
 
         /// <summary>Toggles in one group: turning one on turns the others off.</summary>
         public ToggleGroup group
@@ -74,20 +85,8 @@ namespace UnityEngine.UI
                 m_Group?.toggles.Remove(this);
                 m_Group = value;
                 m_Group?.toggles.Add(this);
-                if (m_IsOn && m_Group != null) m_Group.TurnOthersOff(this, true);
+                if (m_IsOn && m_Group != null) m_Group.TurnOthersOff(this);
             }
-        }
-
-        public void SetIsOnWithoutNotify(bool value) { Set(value, false); }
-
-        private void Set(bool value, bool notify)
-        {
-            if (m_IsOn == value) return;
-            // The last toggle on in a group that may not be switched off stays on.
-            if (!value && m_Group != null && !m_Group.allowSwitchOff && !m_Group.AnyOtherOn(this)) return;
-            m_IsOn = value;
-            if (value && m_Group != null) m_Group.TurnOthersOff(this, notify);
-            if (notify) onValueChanged.Invoke(value);
         }
 
         public void OnPointerClick(PointerEventData eventData)
@@ -98,45 +97,38 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : MonoBehaviour
     {
-        public bool allowSwitchOff;
         internal List<Toggle> toggles = new List<Toggle>();
 
         internal bool AnyOtherOn(Toggle t) => toggles.Exists(x => x != t && x.isOn);
 
-        internal void TurnOthersOff(Toggle t, bool notify)
+        internal void TurnOthersOff(Toggle t)
         {
-            foreach (Toggle x in toggles.ToArray())
-            {
-                if (x == t || !x.isOn) continue;
-                if (notify) x.isOn = false; else x.SetIsOnWithoutNotify(false);
-            }
+            foreach (Toggle x in toggles.ToArray()) if (x != t) x.isOn = false;
         }
     }
 
-    /// <summary>value stays within [minValue, maxValue]; a change invokes onValueChanged.</summary>
+    /// <summary>value stays within [0, maxValue]; a change invokes onValueChanged.</summary>
     public class Slider : Selectable, IDragHandler
     {
         public class SliderEvent : UnityEvent<float> { }
 
         public SliderEvent onValueChanged = new SliderEvent();
-        private float m_MinValue;
         private float m_MaxValue = 1f;
         private float m_Value;
 
         public float value { get => m_Value; set => Set(value); }
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
 
         /// <summary>Dragging the handle moves the value to the pointer's place along the track (sizeDelta.x wide).</summary>
         public void OnDrag(PointerEventData e)
         {
             float width = ((RectTransform)transform).sizeDelta.x;
-            if (width > 0) value = m_MinValue + (m_MaxValue - m_MinValue) * Mathf.Clamp01((e.position.x - transform.position.x) / width);
+            if (width > 0) value = m_MaxValue * Mathf.Clamp01((e.position.x - transform.position.x) / width);
         }
 
         private void Set(float v)
         {
-            v = Mathf.Clamp(v, m_MinValue, m_MaxValue);
+            v = Mathf.Clamp(v, 0f, m_MaxValue);
             if (m_Value == v) return;
             m_Value = v;
             onValueChanged.Invoke(v);
