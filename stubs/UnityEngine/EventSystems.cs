@@ -18,15 +18,9 @@ namespace UnityEngine.EventSystems
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
     public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
 
-    public class BaseEventData
-    {
-    }
-
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public Vector2 position;
-        public bool dragging;
-        public GameObject pointerEnter, pointerPress, pointerDrag;
     }
 
     /// <summary>The input entry for the host and the tests; each call says whether a handler took the event.</summary>
@@ -37,7 +31,6 @@ namespace UnityEngine.EventSystems
         {
             if (!CanTake(go)) return false;
             PointerEventData e = Data(go);
-            e.pointerPress = go;
             bool took = Send<IPointerDownHandler>(go, e, (h, d) => h.OnPointerDown(d));
             took |= Send<IPointerUpHandler>(go, e, (h, d) => h.OnPointerUp(d));
             if (CanTake(go)) took |= Send<IPointerClickHandler>(go, e, (h, d) => h.OnPointerClick(d));
@@ -56,15 +49,11 @@ namespace UnityEngine.EventSystems
         {
             if (!CanTake(from) || !CanTake(to) || Handlers<IDragHandler>(from) == null) return false;
             PointerEventData e = Data(from);
-            e.pointerDrag = from;
-            e.dragging = true;
             Send<IBeginDragHandler>(from, e, (h, d) => h.OnBeginDrag(d));
             e.position = to.transform.position;
-            e.pointerEnter = to;
             Send<IDragHandler>(from, e, (h, d) => h.OnDrag(d));
             Send<IPointerEnterHandler>(to, e, (h, d) => h.OnPointerEnter(d));
             Send<IDropHandler>(to, e, (h, d) => h.OnDrop(d));
-            e.dragging = false;
             Send<IEndDragHandler>(from, e, (h, d) => h.OnEndDrag(d));
             return true;
         }
@@ -81,8 +70,7 @@ namespace UnityEngine.EventSystems
             return true;
         }
 
-        private static PointerEventData Data(GameObject go) =>
-            new PointerEventData { position = go.transform.position, pointerEnter = go };
+        private static PointerEventData Data(GameObject go) => new PointerEventData { position = go.transform.position };
 
         /// <summary>The active and enabled handlers of the first object, going up from go, that has any; else null.</summary>
         private static List<T> Handlers<T>(GameObject go) where T : class

@@ -9,13 +9,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Method)] public class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public abstract class PropertyAttribute : Attribute { }
-    public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-    public class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
-    public class RangeAttribute : PropertyAttribute
-    {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
-    }
+    public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
+    public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
+    public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
 
     public static class Debug
     {
@@ -31,14 +27,9 @@ namespace UnityEngine
         public static string persistentDataPath = ".";
         public static int targetFrameRate = -1;
         public static bool isQuitRequested;
-        public static event Action quitting;
         public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
 
-        public static void Quit()
-        {
-            isQuitRequested = true;
-            quitting?.Invoke();
-        }
+        public static void Quit() { isQuitRequested = true; }
     }
 
     public static class SleepTimeout
@@ -64,10 +55,9 @@ namespace UnityEngine
     public static class Random
     {
         private static System.Random rng = new System.Random(0);
-        private static int currentSeed;
 
-        public static int seed { get => currentSeed; set => InitState(value); }
-        public static void InitState(int s) { currentSeed = s; rng = new System.Random(s); }
+        public static int seed { set => InitState(value); }
+        public static void InitState(int s) { rng = new System.Random(s); }
 
         public static float value => (float)rng.NextDouble();
         // Both ends can come out for floats; the max is excluded for ints (min when max <= min).
