@@ -98,23 +98,22 @@ namespace UniRx
 
         public static IObservable<bool> OnValueChangedAsObservable(this Toggle toggle)
         {
-            return Observable.Create<bool>(o =>
-            {
-                o.OnNext(toggle.isOn);
-                UnityAction<bool> a = o.OnNext;
-                toggle.onValueChanged.AddListener(a);
-                return Disposable.Create(() => toggle.onValueChanged.RemoveListener(a));
-            });
+            return CurrentThenChanges(() => toggle.isOn, toggle.onValueChanged);
         }
 
         public static IObservable<float> OnValueChangedAsObservable(this Slider slider)
         {
-            return Observable.Create<float>(o =>
+            return CurrentThenChanges(() => slider.value, slider.onValueChanged);
+        }
+
+        static IObservable<T> CurrentThenChanges<T>(Func<T> current, UnityEvent<T> changed)
+        {
+            return Observable.Create<T>(o =>
             {
-                o.OnNext(slider.value);
-                UnityAction<float> a = o.OnNext;
-                slider.onValueChanged.AddListener(a);
-                return Disposable.Create(() => slider.onValueChanged.RemoveListener(a));
+                o.OnNext(current());
+                UnityAction<T> a = o.OnNext;
+                changed.AddListener(a);
+                return Disposable.Create(() => changed.RemoveListener(a));
             });
         }
     }

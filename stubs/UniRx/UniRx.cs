@@ -160,12 +160,10 @@ namespace UniRx
         {
             return Create<T>(o =>
             {
-                bool open = true;
-                float reopenAt = 0f;
+                float reopenAt = float.NegativeInfinity;
                 return source.Subscribe(new AnonymousObserver<T>(x =>
                 {
-                    if (!open && !RxRunner.Reached(reopenAt)) return;
-                    open = false;
+                    if (!RxRunner.Reached(reopenAt)) return;
                     reopenAt = Time.time + (float)dueTime.TotalSeconds;
                     o.OnNext(x);
                 }, o.OnError, o.OnCompleted));
@@ -195,11 +193,6 @@ namespace UniRx
             if (gameObject == null) { disposable.Dispose(); return disposable; }
             RxRunner.Instance.Bind(gameObject, disposable);
             return disposable;
-        }
-
-        public static T AddTo<T>(this T disposable, Component component) where T : IDisposable
-        {
-            return AddTo(disposable, component == null ? null : component.gameObject);
         }
     }
 
