@@ -184,17 +184,17 @@ namespace DG.Tweening
             return To(target, duration, () => target.volume, v => target.volume = v, endValue);
         }
 
-        public static Tweener DOValue(this Slider target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOValue(this Slider target, float endValue, float duration)
         {
-            return To(target, duration, () => target.value, v => target.value = snapping ? (float)Math.Round(v) : v, endValue);
+            return To(target, duration, () => target.value, v => target.value = v, endValue);
         }
 
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             return To(target, duration, () => target.localPosition, v => target.localPosition = v, endValue);
         }
 
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
             return To(target, duration, () => target.localPosition.y, v => { var p = target.localPosition; p.y = v; target.localPosition = p; }, endValue);
         }
@@ -204,24 +204,24 @@ namespace DG.Tweening
             return To(target, duration, () => target.localScale, v => target.localScale = v, endValue);
         }
 
-        public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
+        public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato, float elasticity)
         {
             return Punch(target, duration, () => target.localScale, v => target.localScale = v, punch, vibrato, elasticity);
         }
 
-        public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f, bool snapping = false)
+        public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato, float elasticity)
         {
             return Punch(target, duration, () => target.localPosition, v => target.localPosition = v, punch, vibrato, elasticity);
         }
 
         /// <summary>Jumps the running tweens of this target to their end, calling their OnComplete; returns how many.</summary>
-        public static int DOComplete(this Component target, bool withCallbacks = false)
+        public static int DOComplete(this Component target)
         {
             int n = 0;
             foreach (var t in TweenRunner.Instance.tweens.ToArray())
             {
                 if (t.done || t.nested || !ReferenceEquals(t.target, target)) continue;
-                t.Complete(withCallbacks);
+                t.Complete();
                 n++;
             }
             return n;
