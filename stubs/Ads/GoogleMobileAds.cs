@@ -22,17 +22,13 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-        public int Width, Height;
-        public AdSize(int width, int height) { Width = width; Height = height; }
+        public static readonly AdSize Banner = new AdSize();
     }
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class Reward : EventArgs
     {
-        public string Type;
-        public double Amount;
     }
 
     /// <summary>Raises an ad event, dropping handlers whose engine object has been destroyed
@@ -121,7 +117,7 @@ namespace GoogleMobileAds.Api
             if (!loaded) return;
             loaded = false;
             Console.WriteLine("[ad] rewarded video shown");
-            AdEvents.Raise(ref OnAdRewarded, this, new Reward { Type = "reward", Amount = 1 });
+            AdEvents.Raise(ref OnAdRewarded, this, new Reward());
             AdEvents.Raise(ref OnAdClosed, this, EventArgs.Empty);
         }
     }
