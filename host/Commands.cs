@@ -125,16 +125,17 @@ public class Commands
         GameObject root = Find(name ?? "Canvas", out text);
         if (root == null) return false;
         text = "'" + (name ?? "Canvas") + "' is not shown";
-        if (!Shown(root)) return false;
+        if (!root.activeInHierarchy) return false;
+        for (Transform t = root.transform; t != null; t = t.parent) if (Faded(t.gameObject)) return false;
         var lines = new List<KeyValuePair<GameObject, List<string>>>();
         Walk(root.transform, null, lines);
         foreach (var l in lines.Where(l => l.Value.Count > 0)) sb.AppendLine("  " + l.Key.name + ": " + string.Join(" ", l.Value));
         if (sb.Length == 0) sb.AppendLine("  (nothing shown)");
-        foreach (GameObject go in name == null ? FrameLoop.AllGameObjects.ToList() : new List<GameObject>()) {
-            AudioSource src = go.GetComponent<AudioSource>();
-            if (src != null && src.isPlaying) sb.AppendLine("  audio " + go.name + ": " + (src.clip != null ? src.clip.name : src.oneShotClip.name));
-        }
         if (name == null) {
+            foreach (GameObject go in FrameLoop.AllGameObjects) {
+                AudioSource src = go.GetComponent<AudioSource>();
+                if (src != null && src.isPlaying) sb.AppendLine("  audio " + go.name + ": " + (src.clip != null ? src.clip.name : src.oneShotClip.name));
+            }
             for (int i = 0, n; i < seen.Count; i += n) {
                 for (n = 1; i + n < seen.Count && seen[i + n] == seen[i]; n++) { }
                 sb.AppendLine("  seen " + seen[i] + (n > 1 ? " x" + n : ""));
@@ -145,14 +146,10 @@ public class Commands
         return true;
     }
 
-    static bool Shown(GameObject go)
+    static bool Faded(GameObject go)
     {
-        if (!go.activeInHierarchy) return false;
-        for (Transform t = go.transform; t != null; t = t.parent) {
-            CanvasGroup cg = t.GetComponent<CanvasGroup>();
-            if (cg != null && cg.alpha < 0.01f) return false;
-        }
-        return true;
+        CanvasGroup cg = go.GetComponent<CanvasGroup>();
+        return cg != null && cg.alpha < 0.01f;
     }
 
     // Depth first; a widget (a game component, a Button/Toggle/Slider or a buy button) gathers its
@@ -160,9 +157,7 @@ public class Commands
     void Walk(Transform t, GameObject widget, List<KeyValuePair<GameObject, List<string>>> lines)
     {
         GameObject go = t.gameObject;
-        if (!go.activeSelf || go.name.StartsWith("[")) return;
-        CanvasGroup cg = go.GetComponent<CanvasGroup>();
-        if (cg != null && cg.alpha < 0.01f) return;
+        if (!go.activeSelf || go.name.StartsWith("[") || Faded(go)) return;
         if (IsWidget(go) || (widget == null && go.GetComponent<ActorImgCtrl>() != null)) {
             widget = go;
             lines.Add(new KeyValuePair<GameObject, List<string>>(go, new List<string>()));

@@ -11,14 +11,13 @@ public static class Program
     public static int Main(string[] args)
     {
         string data = System.IO.Path.Combine(Directory.GetCurrentDirectory(), "save");
-        for (int i = 0; i + 1 < args.Length; i += 2) {
-            switch (args[i]) {
+        for (int i = 0; i < args.Length; i += 2) {
+            switch (i + 1 < args.Length ? args[i] : "") {
                 case "--data": data = args[i + 1]; break;
                 case "--seed": UnityEngine.Random.InitState(int.Parse(args[i + 1])); break;
                 default: Console.Error.WriteLine("usage: [--data DIR] [--seed N] [< commands.txt]"); return 2;
             }
         }
-        if (args.Length % 2 != 0) { Console.Error.WriteLine("usage: [--data DIR] [--seed N] [< commands.txt]"); return 2; }
         Directory.CreateDirectory(data);
         Application.persistentDataPath = System.IO.Path.GetFullPath(data);
         Console.OutputEncoding = Encoding.UTF8;
