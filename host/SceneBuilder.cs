@@ -126,7 +126,6 @@ public static class SceneBuilder
         player.waitBtn.gameObject.AddComponent<Image>();
         Txt(player.waitBtn.transform, "Text", "Wait");
         player.invBtnParent = Obj(ui, "Inv").transform;
-        view.invBtnBgImg = new List<Image>();
         for (int i = 0; i < InvSlots; i++) {
             player.invBtns.Add(InvBtn(player.invBtnParent, "InvBtn" + i));
             view.invBtnBgImg.Add(player.invBtns[i].GetComponent<Image>());
@@ -239,7 +238,6 @@ public static class SceneBuilder
         GameObject settings = Obj(cv, "SettingPnl", false);
         settings.AddComponent<Image>();
         var group = Add<ToggleGroup>(settings.transform, "LangTgls");
-        game.langTgls = new List<Toggle>();
         foreach (var lang in new[] { "LangJa|中文", "LangEn|English" }) {
             var tg = Add<Toggle>(group.transform, lang.Split('|')[0]);
             tg.gameObject.AddComponent<Image>();
