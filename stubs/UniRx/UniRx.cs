@@ -85,7 +85,6 @@ namespace UniRx
         [SerializeField] T value;
         [NonSerialized] Subject<T> changed;
 
-        public ReactiveProperty() { }
         public ReactiveProperty(T initialValue) { value = initialValue; }
 
         Subject<T> Changed { get { return changed ?? (changed = new Subject<T>()); } }
@@ -113,7 +112,6 @@ namespace UniRx
     [Serializable]
     public class BoolReactiveProperty : ReactiveProperty<bool>
     {
-        public BoolReactiveProperty() { }
         public BoolReactiveProperty(bool initialValue) : base(initialValue) { }
     }
 
