@@ -410,8 +410,7 @@ public static class SceneBuilder
     static ActorImgCtrl Actor(Transform parent, string name, Sprite[] idle, bool active = true)
     {
         var a = Add<ActorImgCtrl>(parent, name, active);
-        a.actorSpr = Img(a.transform, "actorSpr", null);
-        a.actorSpr.sprite = idle[0];
+        a.actorSpr = Img(a.transform, "actorSpr", idle[0]);
         a.idle = idle.ToList();
         return a;
     }
