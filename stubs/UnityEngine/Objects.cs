@@ -71,11 +71,9 @@ namespace UnityEngine
             FrameLoop.RefreshTree(this);
         }
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component
         {
-            Component c = (Component)Activator.CreateInstance(type, true);
+            T c = (T)Activator.CreateInstance(typeof(T), true);
             c.go = this;
             components.Add(c);
             Cloner.FillSerialized(c);
