@@ -15,6 +15,7 @@ namespace UnityEngine
         {
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject root = CopyTree(source, map);
+            root.selfActive = false; // the SetActive below then wakes the copies
             foreach (KeyValuePair<object, object> pair in map)
                 if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
             root.name = source.name + "(Clone)";
@@ -23,11 +24,11 @@ namespace UnityEngine
             return root;
         }
 
-        /// <summary>New objects for the object and its children, inactive root, fields not yet copied.</summary>
+        /// <summary>New objects for the object and its children, fields not yet copied.</summary>
         private static GameObject CopyTree(GameObject source, Dictionary<object, object> map)
         {
             var copy = new GameObject(source.name);
-            copy.selfActive = map.Count == 0 ? false : source.selfActive;
+            copy.selfActive = source.selfActive;
             map[source] = copy;
             foreach (Component c in source.components)
             {
