@@ -252,6 +252,7 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 
 		charImg.setSpr(SingletonMonoBehaviour<DBMgr>.Instance.getCharSprArray(crntCharID).ToList());
 
+		crntLv = 1;
 		MHP = c._mhp;
 		chp = MHP;
 		mHunger = c._hunger;
@@ -267,7 +268,6 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 		starveSpd = c._starve;
 		perkList.Clear();
 		perkList.AddRange(c._perkItem);
-		crntLv = 1;
 		nextExp = 10;
 		crntExp = 0;
 		crntWeapon = null;
@@ -870,6 +870,7 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 		// and the death check is never made.
 		if(isImmunity){atk.dmg = 0; return atk;}
 
+		int lastHp = chp;
 		if(Random.value < getPlayerEvaRate()){
 			atk.dmg = 0;
 			SingletonMonoBehaviour<ViewMgr>.Instance.showPopupOnPlayer("Evade");
@@ -878,13 +879,14 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 		else{
 			//ダメージの計算
 			atk.dmg = GameMgr.calcDmg(atk.dmg, getPlayerDef(),1);
-			// HP is clamped at 0, so death is found through IsAlive straight after the UI update.
+			// HP is clamped at 0, so death is found through IsAlive straight after the UI update,
+			// and only the blow that took the last HP reports it.
 			chp = Mathf.Clamp(chp - atk.dmg, 0, MHP);
 			SingletonMonoBehaviour<ViewMgr>.Instance.showPopupOnPlayer(atk.dmg.ToString());
 		}	 
 
 		updatePlayerInfo();
-		if(!IsAlive){SingletonMonoBehaviour<DngnMgr>.Instance.playerDied();}
+		if(!IsAlive && lastHp > 0){SingletonMonoBehaviour<DngnMgr>.Instance.playerDied();}
 		return atk;
 	}
 
@@ -893,11 +895,12 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 	{
 		// The sign is dropped, so a negative value still deals damage.
 		int dmg = Mathf.Abs(num);
+		int lastHp = chp;
 		chp = Mathf.Clamp(chp - dmg, 0, MHP);
 		SingletonMonoBehaviour<ViewMgr>.Instance.showPopupOnPlayer(dmg.ToString());
 			
 		updatePlayerInfo();
-		if(!IsAlive){SingletonMonoBehaviour<DngnMgr>.Instance.playerDied();}
+		if(!IsAlive && lastHp > 0){SingletonMonoBehaviour<DngnMgr>.Instance.playerDied();}
 		return dmg;
 	}
 

@@ -141,8 +141,8 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr>
         {
             deleteSaveData(i);
         }
-        // The continue data under its own tag is not removed here.
         ES2.Delete(settingSaveTag);
+        deleteContinueData();
     }
 
     //--------------------------------------------------------------
@@ -481,7 +481,8 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr>
     void tSaveTimeStamp(int slot)
     {
         string subFileName = "timeStamp";
-        long crntTime = tGetCrntTime();
+        // In ticks, so that saves within one second still order; a stamp written in seconds reads as older.
+        long crntTime = (System.DateTime.Now - UnixEpoch).Ticks;
         ES2.Save<long>(crntTime, saveTags[slot] + "?tag=" + subFileName);
     }
 

@@ -139,4 +139,14 @@ public class JobDebugMenuTests : JobAroundTest
         Assert.Empty(Directory.GetFiles(Data));
         Assert.True(Application.isQuitRequested);
     }
+
+    [Fact]
+    public void DeleteDataAlsoDeletesTheSavedRun()
+    {
+        Run();
+        int stair = Dngn.tileAttrs.FindIndex(t => t.HasStair);
+        Lay(stair, (int)GroundType.stair);
+        Do("click Tile" + stair, "click DebugSwitchBtn", "click DebugBtn2");
+        Assert.False(Mgr<SaveMgr>().hasContinueData());
+    }
 }

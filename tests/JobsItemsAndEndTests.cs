@@ -281,4 +281,14 @@ public class JobsItemsAndEndTests : JobItemsTest
         Do("click CharOkBtn", "click MenuTile8", "click EnterBtn");
         Assert.DoesNotContain("HowToJa", Look());
     }
+
+    [Fact]
+    public void Job28_OfTwoSavesInOneSecondTheLaterIsLoadedAtStart()
+    {
+        Player.addFreeStone(600);
+        Run();
+        Do("click PlayerMenuBtn", "click GiveUpBtn", "wait 1", "click ResultBackBtn", "click MenuTile36", "click ShopBtn1");
+        Start();
+        Assert.True(Player.charIsUnlocked(1));
+    }
 }

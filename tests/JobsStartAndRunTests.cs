@@ -80,6 +80,15 @@ public class JobsStartAndRunTests : GameTest
     }
 
     [Fact]
+    public void Job05_ANewRunAfterALevelledOneStartsAtFullHpOfALevelOneHero()
+    {
+        Run();
+        Player.crntLv = 3;
+        Do("click PlayerMenuBtn", "click GiveUpBtn", "wait 1", "click ResultBackBtn", "click MenuTile8", "click EnterBtn");
+        Assert.Contains("HpTMP: \"43/43\"", Look("PlayerInfo"));
+    }
+
+    [Fact]
     public void Job06_HeroPickerTakesOnlyUnlockedHeroesAndOkAppliesStatsAndPerks()
     {
         Player.unlockChar(1);
@@ -268,6 +277,19 @@ public class JobsStartAndRunTests : GameTest
         string end = Look();
         Assert.Contains("NewLogTMP=\"力竭倒地\"", end);
         Assert.Contains("ResultTMP=\"打倒的敌人数", end);
+    }
+
+    [Fact]
+    public void Job14_BlowsAfterDeathGiveNoSecondResult()
+    {
+        Run();
+        Calm();
+        Player.eva = 0;
+        Player.chp = 1;
+        Lay(24, enm: Enemy("enemy1")).getEnemy().cWaitTime = 1;
+        Lay(31, enm: Enemy("enemy1")).getEnemy().cWaitTime = 1;
+        Do("click WaitBtn", "wait 1");
+        Assert.Equal(1, Player.playTime);
     }
 
     [Fact]
