@@ -1,6 +1,6 @@
 // The host's typed commands (design.md, "Typed commands"): click, drag, press, wait, look, quit.
-// After each command the game runs one second of frames; popups and banners that come and go in
-// that time are noted, and the next full look lists them as "seen".
+// After each command the game runs one second of frames; popups, banners and sound effects that come
+// and go in that time are noted, and the next full look lists them as "seen".
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -20,6 +20,7 @@ public class Commands
     readonly List<string> seen = new List<string>();
     readonly HashSet<PopupTMPCtrl> seenPopups = new HashSet<PopupTMPCtrl>();
     readonly Dictionary<MsgPnlCtrl, string> shownBanners = new Dictionary<MsgPnlCtrl, string>();
+    readonly Dictionary<AudioSource, float> heardSounds = new Dictionary<AudioSource, float>();
 
     public Commands(TextWriter output) { this.output = output; }
 
@@ -214,12 +215,19 @@ public class Commands
         return string.Join(" / ", s.Replace("\r", "").Split('\n').Select(x => x.Trim()).Where(x => x != ""));
     }
 
-    // Popups live a second and banners a little longer, so each frame notes the new ones.
+    // Popups live a second, banners a little longer and sound effects half a second, so each frame notes the new ones.
     void Note()
     {
         EntityMgr entity = UnityEngine.Object.FindObjectOfType<EntityMgr>();
         ViewMgr view = UnityEngine.Object.FindObjectOfType<ViewMgr>();
-        if (entity == null || view == null) return;
+        AudioMgr audio = UnityEngine.Object.FindObjectOfType<AudioMgr>();
+        if (entity == null || view == null || audio == null) return;
+        foreach (Transform t in audio.transform) {
+            AudioSource src = t.GetComponent<AudioSource>();
+            if (src == null || src.oneShotClip == null || (heardSounds.TryGetValue(src, out float at) && at == src.oneShotTime)) continue;
+            heardSounds[src] = src.oneShotTime;
+            seen.Add("sound: " + src.oneShotClip.name);
+        }
         foreach (Transform t in entity.Popups) {
             PopupTMPCtrl p = t.GetComponent<PopupTMPCtrl>();
             if (p != null && t.gameObject.activeInHierarchy && seenPopups.Add(p)) seen.Add("popup: \"" + Clean(p.thisTMP.text) + "\"");

@@ -169,7 +169,7 @@ public static class SceneBuilder
 
         // Panels over the menu and the run.
         var perk = Add<PerkPnlCtrl>(cv, "PerkPnl", false);
-        perk.darkPnl = Add<CanvasGroup>(perk.transform, "PerkDark");
+        perk.darkPnl = Dark(perk.transform, "PerkDark");
         perk.bgPnl = Add<CanvasGroup>(perk.transform, "PerkBg");
         perk.dngnDesTMP = Tmp(perk.bgPnl.transform, "DngnDesTMP", "");
         Transform perkBtns = Obj(perk.bgPnl.transform, "PerkBtns").transform;
@@ -212,7 +212,7 @@ public static class SceneBuilder
         view.continuePnl = cont;
 
         var pmenu = Add<PlayerMenuPnlCtrl>(cv, "PlayerMenuPnl", false);
-        pmenu.darkPnl = Add<CanvasGroup>(pmenu.transform, "PlayerMenuDark");
+        pmenu.darkPnl = Dark(pmenu.transform, "PlayerMenuDark");
         pmenu.bgPnl = Add<CanvasGroup>(pmenu.transform, "PlayerMenuBg");
         pmenu.msgTMP = Tmp(pmenu.bgPnl.transform, "PlayerMenuTMP", "Give up the run?");
         pmenu.okBtn = Btn(pmenu.bgPnl.transform, "GiveUpBtn", "OK");
@@ -221,7 +221,7 @@ public static class SceneBuilder
         view.playerMenuPnl = pmenu;
 
         var result = Add<ResultPnlCtrl>(cv, "ResultPnl", false);
-        result.darkPnl = Add<CanvasGroup>(result.transform, "ResultDark");
+        result.darkPnl = Dark(result.transform, "ResultDark");
         result.bgPnl = Add<CanvasGroup>(result.transform, "ResultBg");
         Transform rb = result.bgPnl.transform;
         result.charImg = Actor(rb, "ResultCharImg", db.charSpr[0].List);
@@ -431,6 +431,19 @@ public static class SceneBuilder
         var b = go.AddComponent<DebugBtnCtrl>();
         b.btnText = Txt(go.transform, "Text", "");
         return b;
+    }
+
+    /// <summary>A panel's dark background: a dimming image that, with the panel, is stretched over the screen, so it catches
+    /// every tap on what is drawn before it.</summary>
+    static CanvasGroup Dark(Transform panel, string name)
+    {
+        var dark = Add<CanvasGroup>(panel, name);
+        dark.gameObject.AddComponent<Image>().color = new Color(0f, 0f, 0f, 0.5f);
+        foreach (var r in new[] { (RectTransform)panel, (RectTransform)dark.transform }) {
+            r.anchorMin = Vector2.zero;
+            r.anchorMax = Vector2.one;
+        }
+        return dark;
     }
 
     static MsgPnlCtrl Msg(Transform parent, string name)

@@ -73,7 +73,7 @@ public class JobSoundTests : JobAroundTest
         AudioSource bgm = Obj("BGM").GetComponent<AudioSource>();
         Assert.Contains("audio BGM: bgm0", Look());
         Mgr<DngnMgr>().dngnUnlockFlgs[1] = 1;
-        Do("click StartPnl", "click MenuTile10", "click MenuTile10");
+        Do("click StartPnl", "click MenuTile10");
         Tap("EnterBtn", 0.6f);                                 // the panel fades 0.4 s first
         Assert.Equal("bgm0", bgm.clip.name);
         Assert.InRange(bgm.volume, 0.01f, 0.45f);                          // the old track fades out

@@ -230,6 +230,20 @@ public class JobsItemsAndEndTests : JobItemsTest
     }
 
     [Fact]
+    public void Job26_UnderTheOpenResultATileTakesNoTapAndNoSecondResultComes()
+    {
+        Run();
+        Player.eva = 0;
+        Player.chp = 1;
+        Lay(24, enm: Enemy("enemy1")).getEnemy().cWaitTime = 1;
+        Lay(3, grs: 1);
+        Do("click PlayerMenuBtn", "click GiveUpBtn", "wait 1");
+        Cmd.Execute("click Tile3");
+        Assert.Contains("'Tile3' takes no pointer event", Output.ToString());
+        Assert.Equal(1, Player.playTime);
+    }
+
+    [Fact]
     public void Job27_ContinueRestoresTheRunOrDiscardsIt()
     {
         Run();

@@ -130,8 +130,9 @@ public class JobsStartAndRunTests : GameTest
     {
         Do("click StartPnl", "click MenuTile40", "click LangEn",
             "drag BgmSlider BgmSlider/Vol3", "press BgmSlider 0.1", "drag SfxSlider SfxSlider/Vol8");
+        Look();
         Do("press SfxSlider 0.1");
-        Assert.Equal("sound0", Obj("SE0").GetComponent<AudioSource>().oneShotClip.name);
+        Assert.Contains("seen sound: sound0", Look());
         Do("click SettingCloseBtn");
         Assert.False(Obj("SettingPnl").activeSelf);
         Start();

@@ -5,9 +5,10 @@ using UnityEngine;
 
 public static class UniqueObjectManager
 {
-    /// <summary>Prefabs that InstantiatePrefab can spawn, looked up by name (the host fills it).</summary>
+    /// <summary>Prefabs that InstantiatePrefab can spawn, looked up by name (a scene's inspector fills it; here only
+    /// a caller that uses UniqueGameLogic does).</summary>
     public static GameObject[] Prefabs = new GameObject[0];
-    /// <summary>Objects placed in the scene itself (the host fills it).</summary>
+    /// <summary>Objects placed in the scene itself (filled as Prefabs is).</summary>
     public static GameObject[] SceneObjects = new GameObject[0];
 
     static readonly List<GameObject> created = new List<GameObject>();

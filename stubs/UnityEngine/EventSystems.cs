@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine's event system (UnityEngine.EventSystems): pointer event data, the
 // handler interfaces, and PointerInput, the input entry that sends pointer events to an object the
-// way the input module does (handlers on the object, else on its nearest ancestor that has one).
+// way the input module does (handlers on the object, else on its nearest ancestor that has one). With
+// no geometry, a graphic stretched over its parent's rect is the one thing that hides what a canvas
+// draws before it (earlier in the hierarchy).
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
@@ -58,15 +60,38 @@ namespace UnityEngine.EventSystems
             return true;
         }
 
-        /// <summary>Active in the hierarchy, under no CanvasGroup that blocks raycasts off, and no non-interactable Button/Toggle on it.</summary>
+        /// <summary>Active in the hierarchy, under no CanvasGroup that blocks raycasts off, no non-interactable Button/Toggle on it,
+        /// and not drawn beneath a stretched graphic that catches taps.</summary>
         public static bool CanTake(GameObject go)
         {
             if (go == null || !go.activeInHierarchy) return false;
             foreach (Component c in go.components)
                 if ((c is Button || c is Toggle) && !((Selectable)c).interactable) return false;
             for (Transform t = go.transform; t != null; t = t.parent)
-                foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-                    if (g.enabled && !g.blocksRaycasts) return false;
+            {
+                if (!Catches(t)) return false;
+                for (int i = t.GetSiblingIndex() + 1; t.parent != null && i < t.parent.childCount; i++)
+                    if (Covers(t.parent.GetChild(i))) return false;
+            }
+            return true;
+        }
+
+        /// <summary>Whether t, active and stretched over its parent, shows a graphic that catches taps, itself or down a line of stretched children.</summary>
+        private static bool Covers(Transform t)
+        {
+            var r = (RectTransform)t;
+            if (!t.gameObject.activeSelf || !r.anchorMin.Equals(Vector2.zero) || !r.anchorMax.Equals(Vector2.one) || !Catches(t)) return false;
+            Graphic g = t.GetComponent<Graphic>();
+            if (g != null && g.enabled) return true;
+            foreach (Transform child in t) if (Covers(child)) return true;
+            return false;
+        }
+
+        /// <summary>No CanvasGroup on t has blocksRaycasts off.</summary>
+        private static bool Catches(Transform t)
+        {
+            foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
+                if (g.enabled && !g.blocksRaycasts) return false;
             return true;
         }
 

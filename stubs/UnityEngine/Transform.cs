@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Transform and RectTransform (UnityEngine): the object hierarchy
 // (children in order, paths, sibling index) and local/world position, rotation and scale. Every
-// GameObject's transform is a RectTransform; anchoredPosition is the local x/y.
+// GameObject's transform is a RectTransform; anchoredPosition is the local x/y, and the anchors say
+// only whether a rect is stretched over its parent's.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -89,6 +90,8 @@ namespace UnityEngine
     {
         /// <summary>The rect's size; the pivot is taken at its left edge (the Slider's track starts there).</summary>
         public Vector2 sizeDelta;
+        /// <summary>Where the rect's corners sit in its parent's rect; (0,0) and (1,1) stretch it over the parent.</summary>
+        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition
         {

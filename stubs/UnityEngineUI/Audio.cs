@@ -23,6 +23,8 @@ namespace UnityEngine
         private float oneShotEnd = -1f;
         /// <summary>The clip PlayOneShot last played (not a Unity member: what the host's look reports).</summary>
         public AudioClip oneShotClip { get; private set; }
+        /// <summary>The game time at which PlayOneShot last played (not a Unity member either).</summary>
+        public float oneShotTime { get; private set; } = -1f;
 
         /// <summary>True while Play's clip runs (or loops) or a one-shot's clip has not yet run out.</summary>
         public bool isPlaying => isActiveAndEnabled && ((playing && (loop || Time.time < playEnd)) || Time.time < oneShotEnd);
@@ -45,6 +47,7 @@ namespace UnityEngine
             if (!isActiveAndEnabled || clip == null) return;
             oneShotEnd = Mathf.Max(oneShotEnd, Time.time + clip.length);
             oneShotClip = clip;
+            oneShotTime = Time.time;
         }
     }
 }
