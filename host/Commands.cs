@@ -218,9 +218,9 @@ public class Commands
     // Popups live a second, banners a little longer and sound effects half a second, so each frame notes the new ones.
     void Note()
     {
-        EntityMgr entity = UnityEngine.Object.FindObjectOfType<EntityMgr>();
-        ViewMgr view = UnityEngine.Object.FindObjectOfType<ViewMgr>();
-        AudioMgr audio = UnityEngine.Object.FindObjectOfType<AudioMgr>();
+        EntityMgr entity = SingletonMonoBehaviour<EntityMgr>.Instance;
+        ViewMgr view = SingletonMonoBehaviour<ViewMgr>.Instance;
+        AudioMgr audio = SingletonMonoBehaviour<AudioMgr>.Instance;
         if (entity == null || view == null || audio == null) return;
         foreach (Transform t in audio.transform) {
             AudioSource src = t.GetComponent<AudioSource>();
