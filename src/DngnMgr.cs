@@ -145,6 +145,7 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 		SingletonMonoBehaviour<PlayerMgr>.Instance.updateInvBtns();
 		SingletonMonoBehaviour<ViewMgr>.Instance.clearLog();
 		SingletonMonoBehaviour<SaveMgr>.Instance.saveContinueData();
+		SingletonMonoBehaviour<AudioMgr>.Instance.playBGM(crntDngnID,false);
 	}
 
 

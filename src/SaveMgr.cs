@@ -164,6 +164,7 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr>
         this.tSaveCommonData<int>(continueDataTag, "cGrassNum", SingletonMonoBehaviour<PlayerMgr>.Instance.cGrassNum);
         this.tSaveCommonData<int>(continueDataTag, "turnNum", SingletonMonoBehaviour<DngnMgr>.Instance.turnNum);
         this.tSaveCommonList<bool>(continueDataTag, "isUnknownItem", SingletonMonoBehaviour<DngnMgr>.Instance.isUnknownItem);
+        this.tSaveCommonList<string>(continueDataTag, "unknownName", SingletonMonoBehaviour<DngnMgr>.Instance.unknownName);
     }
 
     public void loadContinueData()
@@ -184,6 +185,7 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr>
         this.tLoadCommonData<int>(continueDataTag, "cGrassNum", out SingletonMonoBehaviour<PlayerMgr>.Instance.cGrassNum, 0);
         this.tLoadCommonData<int>(continueDataTag, "turnNum", out SingletonMonoBehaviour<DngnMgr>.Instance.turnNum, 0);
         this.tLoadCommonList<bool>(continueDataTag, "isUnknownItem", SingletonMonoBehaviour<DngnMgr>.Instance.isUnknownItem);
+        this.tLoadCommonList<string>(continueDataTag, "unknownName", SingletonMonoBehaviour<DngnMgr>.Instance.unknownName);
 
         // The run is deleted as soon as it is read, so a saved run can be resumed only once.
         deleteContinueData();

@@ -275,6 +275,45 @@ public class JobsItemsAndEndTests : JobItemsTest
         Assert.False(ES2.Exists("temp01"));
     }
 
+    /// <summary>A slot unlocks the second dungeon; a run there is saved by a stair.</summary>
+    void SaveARunInTheSecondDungeon(params string[] items)
+    {
+        File.WriteAllText(Path.Combine(Data, "save00"), "{\"timeStamp\":1,\"charFlag\":[1,0,0,0,0,0,0,0],\"dngnUnlockFlgs\":[1,1,0,0,0,0],\"playTime\":1}");
+        Start();
+        Do("click StartPnl", "click MenuTile10", "click EnterBtn");
+        Calm();
+        foreach (string id in items) Item(id).IsUnknown = true;
+        int stair = Dngn.tileAttrs.FindIndex(t => t.HasStair);
+        Lay(stair, (int)GroundType.stair);
+        Do("click Tile" + stair);
+    }
+
+    [Fact]
+    public void Job27_AContinuedRunKeepsItsUnknownNames()
+    {
+        SaveARunInTheSecondDungeon("weed0", "herb0");
+        string Names()
+        {
+            Do("click InvBtn1");
+            string herb = Look("ItemInfoTMP");
+            Do("click InvBtn0");
+            return herb + Look("ItemInfoTMP");
+        }
+        string names = Names();
+        Start();
+        Do("click StartPnl", "click ContinueOkBtn");
+        Assert.Equal(names, Names());
+    }
+
+    [Fact]
+    public void Job27_AContinuedRunPlaysItsDungeonsMusic()
+    {
+        SaveARunInTheSecondDungeon();
+        Start();
+        Do("click StartPnl", "click ContinueOkBtn");
+        Assert.Contains("audio BGM: bgm1", Look());
+    }
+
     [Fact]
     public void Job28_SavesRotateAndTheNewestSlotIsLoadedAtStart()
     {
