@@ -65,6 +65,14 @@ public abstract class GameTest : IDisposable
         return Dngn.tileAttrs[i];
     }
 
+    /// <summary>Lays the floor's stair tile bare and gives the tap that takes it.</summary>
+    protected string Stair()
+    {
+        int stair = Dngn.tileAttrs.FindIndex(t => t.HasStair);
+        Lay(stair, (int)GroundType.stair);
+        return "click Tile" + stair;
+    }
+
     /// <summary>An item of the item table (a container gets 4 slots), given to the hero when asked.</summary>
     protected ItemAttr Item(string id, bool give = true)
     {

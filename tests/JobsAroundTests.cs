@@ -144,9 +144,7 @@ public class JobDebugMenuTests : JobAroundTest
     public void DeleteDataAlsoDeletesTheSavedRun()
     {
         Run();
-        int stair = Dngn.tileAttrs.FindIndex(t => t.HasStair);
-        Lay(stair, (int)GroundType.stair);
-        Do("click Tile" + stair, "click DebugSwitchBtn", "click DebugBtn2");
+        Do(Stair(), "click DebugSwitchBtn", "click DebugBtn2");
         Assert.False(Mgr<SaveMgr>().hasContinueData());
     }
 }

@@ -253,9 +253,7 @@ public class JobsItemsAndEndTests : JobItemsTest
         Player.eqpItem(Player.itemList[1]);
         Player.addExp(10);
         Player.chp = 20;
-        int stair = Dngn.tileAttrs.FindIndex(t => t.HasStair);
-        Lay(stair, (int)GroundType.stair);
-        Do("click Tile" + stair);
+        Do(Stair());
         Start();
         Do("click StartPnl");
         Assert.Contains("Continue?", Look("ContinuePnl"));
@@ -283,9 +281,7 @@ public class JobsItemsAndEndTests : JobItemsTest
         Do("click StartPnl", "click MenuTile10", "click EnterBtn");
         Calm();
         foreach (string id in items) Item(id).IsUnknown = true;
-        int stair = Dngn.tileAttrs.FindIndex(t => t.HasStair);
-        Lay(stair, (int)GroundType.stair);
-        Do("click Tile" + stair);
+        Do(Stair());
     }
 
     [Fact]

@@ -160,9 +160,7 @@ public class JobsStartAndRunTests : GameTest
         Assert.Equal(1, Dngn.tileAttrs.Count(t => t.HasStair));
         Assert.Contains(Dngn.tileAttrs, t => t.EnemyIsAlive);
         Dngn.crntFloorNum = 4;
-        int stair = Dngn.tileAttrs.FindIndex(t => t.HasStair);
-        Lay(stair, (int)GroundType.stair);
-        Do("click HowToJaCloseBtn", "click Tile" + stair);
+        Do("click HowToJaCloseBtn", Stair());
         Assert.Contains("seen AlartMsg: \"Mid Boss Warning!!\"", Look());
         Assert.Equal("影鸟", Dngn.tileAttrs.Single(t => t.EnemyIsMidBoss).getEnemy().enemyName);
     }
@@ -234,9 +232,7 @@ public class JobsStartAndRunTests : GameTest
     public void Job13_StairDoorAndABossPortalLeadOnSavingTheRun()
     {
         Run();
-        int stair = Dngn.tileAttrs.FindIndex(t => t.HasStair);
-        Lay(stair, (int)GroundType.stair);
-        Do("click Tile" + stair);
+        Do(Stair());
         Assert.Contains("FloorTMP: \"2F\"", Look());
         Assert.Equal(2, ES2.Load<int>("temp01?tag=crntFloorNum"));
         int door = Dngn.tileAttrs.FindIndex(t => t.HasGround && !t.HasStair);
