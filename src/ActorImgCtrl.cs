@@ -49,6 +49,7 @@ public class ActorImgCtrl : MonoBehaviour {
 
 	public void showActor () {
 		actorSpr.transform.DOComplete();
+		actorSpr.DOComplete();
 		gameObject.SetActive(true);
 		isIdling = true;
 	}

@@ -68,13 +68,17 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
 
     public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
-        // Retry 30 seconds after a failed load, and only if a network is reachable; with no
-        // network, loading stops until the next close.
+        // Retry 30 seconds after a failed load if a network is reachable; with no network, wait
+        // another 30 seconds and check again.
         var token = Observable.Timer(System.TimeSpan.FromSeconds(30)).Subscribe(_ =>
         {
             if (tCheckInternet())
             {
                 AdmobRequestVideo();
+            }
+            else
+            {
+                HandleRewardBasedVideoFailedToLoad(sender, args);
             }
         });
     }

@@ -76,9 +76,9 @@ public class AtkAttr {
     /// </summary>
     /// <returns>The clone.</returns>
     public AtkAttr Clone () {
-        // MemberwiseClone copies the modList reference, so a clone and its original share one mod
-        // list.
+        // MemberwiseClone copies the modList reference, so the clone gets its own copy of the list.
         AtkAttr aa = (AtkAttr)this.MemberwiseClone ();
+        aa.modList = new List<ModType> (modList);
         return aa;
     }
 }

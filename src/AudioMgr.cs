@@ -130,7 +130,7 @@ public class AudioMgr : SingletonMonoBehaviour<AudioMgr>
         {
             if (!asx.isPlaying)
             {
-                asx.PlayOneShot(sounds[soundIndex], sfxVol);
+                asx.PlayOneShot(sounds[soundIndex]);
                 return;
             }
         }

@@ -18,8 +18,8 @@ public class CharSelPnlCtrl : MonoBehaviour {
     public Button charChangeBtn;
 
     /// <summary>
-    /// Index shared by allCharBtns, CharData rows and PlayerMgr. It changes only on clicks on
-    /// unlocked buttons.
+    /// Index shared by allCharBtns, CharData rows and PlayerMgr. It starts from PlayerMgr's hero
+    /// when the picker opens and changes only on clicks on unlocked buttons.
     /// </summary>
     private int crntCharID;
 
@@ -95,6 +95,8 @@ public class CharSelPnlCtrl : MonoBehaviour {
         // preview starts from PlayerMgr's saved hero.
         crntCharBtn.initBtn ();
         charChangeBtn.gameObject.SetActive (false);
+
+        crntCharID = SingletonMonoBehaviour<PlayerMgr>.Instance.getCrntCharID ();
 
         charImg.setSpr (SingletonMonoBehaviour<DBMgr>.Instance.getCharSprArray (SingletonMonoBehaviour<PlayerMgr>.Instance.getCrntCharID ()).ToList ());
 

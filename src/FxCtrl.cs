@@ -93,12 +93,12 @@ public class FxCtrl : MonoBehaviour {
             FxCtrl.crntFrameMaxPow = -1f;
         }
         // Only an offset larger than any already applied this frame moves the camera, from the
-        // position already reached.
+        // unshaken position.
         if (this.shakeOffset > FxCtrl.crntFrameMaxPow)
         {
             FxCtrl.crntFrameMaxPow = this.shakeOffset;
             Vector3 direction = Quaternion.AngleAxis(this.shakeAngle, cam.transform.forward) * cam.transform.right;
-            cam.transform.position = cam.transform.position + direction.normalized * this.shakeOffset;
+            cam.transform.position = FxCtrl.camInitPos + direction.normalized * this.shakeOffset;
         }
     }
 

@@ -309,9 +309,6 @@ public class ItemAttr {
         case EqpType.Weapon:
             rAtkVal += atk;
             break;
-        case EqpType.Shield:
-            rAtkVal += def;
-            break;
 
         default:
             break;

@@ -730,8 +730,8 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 	public void updatePlayerInfo()
 	{
 		lvTMP.SetText(string.Format("Lv {0}", crntLv));
-		expBar.value = crntExp;
 		expBar.maxValue = nextExp;
+		expBar.value = crntExp;
 
 		hpTMP.SetText(string.Format("{0}/{1}",  chp, MHP));
 		

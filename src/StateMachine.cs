@@ -48,12 +48,12 @@ public class StateMachine<T> where T : struct
   }
 
   /// <summary>
-  /// A request for the current state is ignored. A nonzero delay replaces any pending delayed
+  /// A request for the current state is ignored once a state has been set. A nonzero delay replaces any pending delayed
   /// change; zero switches at once.
   /// </summary>
   public void SetState(T key, float delay = 0f, float wait = 0f)
   {
-    if(EqualityComparer<T>.Default.Equals(crntState, key))
+    if(crntSB != null && EqualityComparer<T>.Default.Equals(crntState, key))
     {
       Debug.Log("same state : " + key);
       return;
@@ -72,7 +72,7 @@ public class StateMachine<T> where T : struct
   private void SetStateAndWait(T key, float wait)
   {
     // Checked again because the state may have changed during the delay.
-    if(EqualityComparer<T>.Default.Equals(crntState, key))
+    if(crntSB != null && EqualityComparer<T>.Default.Equals(crntState, key))
     {
       Debug.Log("same state : " + key);
       return;

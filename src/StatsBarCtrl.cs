@@ -31,6 +31,8 @@ public class StatsBarCtrl : MonoBehaviour
 	{
 		if(withTween == false)
 		{
+			frontBar.DOComplete();
+			rearBar.DOComplete();
 			frontBar.value = crnt;
 			rearBar.value = crnt;
 			return;

@@ -169,7 +169,7 @@ public class TileAttr {
         BuffAttr ba = new BuffAttr ();
         ba.buffType = bType;
         ba.buffVal = 2;
-        ba.duration = 3;
+        ba.duration = duration;
         enm.applyBuff (ba);
     }
 

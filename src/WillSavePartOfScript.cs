@@ -78,7 +78,7 @@ public class DigMazeImpl : MonoBehaviour {
 		for (int i = 0; i < dirs.Length; i++)
 		{
 			Vector2 target = dirs[i];
-			int r = UnityEngine.Random.Range(0, dirs.Length - 1);
+			int r = UnityEngine.Random.Range(0, dirs.Length);
 			dirs[i] = dirs[r];
 			dirs[r] = target;
 		}
@@ -290,7 +290,7 @@ public class PositionConversionImpl : MonoBehaviour
 		Vector2 proPos;
 		Vector2 worldPos=RectTransformUtility.WorldToScreenPoint(Camera.main, target.position+offset);
 		RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas, worldPos, Camera.main, out proPos);
-		ugui.position=proPos;
+		ugui.localPosition=proPos;
 	}
 }
 public class ReferAttrListImpl{

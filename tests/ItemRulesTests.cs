@@ -185,6 +185,15 @@ public class RuleInventorySlotTests : JobItemsTest
         Assert.Equal((true, true), (pot.IsCursed, pot.IsUnknown));
         Assert.Contains("InvBtn0: [asset86] ULTMP=\"[asset6]\" LRTMP=\"???\"", Look("Inv"));
     }
+
+    [Fact]
+    public void RuleDroppedGearThatRollsAModAlsoGetsItsTriggerMod()
+    {
+        Run();
+        var modded = Enumerable.Range(0, 3000).Select(i => Dngn.createRandomItem(1f)).Where(i => i.itemType == ItemType.eqp && i.modList.Count > 0).ToList();
+        Assert.NotEmpty(modded);
+        Assert.All(modded, i => Assert.Contains(Google2u.ModData.Instance.Rows, r => i.modList.Contains(GameMgr.tStrToEnum<ModType>(r._modUID)) && r._modType == (i.eqpType == EqpType.Weapon ? "Active" : "Passive")));
+    }
 }
 
 public class RuleItemBookTests : JobItemsTest
@@ -284,7 +293,7 @@ public class RuleThrowAndCastTests : JobItemsTest
     public void RuleAThrownItemHitsForItsRangedAttackAsTrueDamage()
     {
         Ground();
-        Assert.Equal((10 + 4 + 1, 10 + 3 + 1, 40), (Eqp("Weapon1", 1, false).getRangedAtk(), Eqp("Shield1", 1, false).getRangedAtk(), Item("weed1", false).getRangedAtk()));
+        Assert.Equal((10 + 4 + 1, 10 + 1, 40), (Eqp("Weapon1", 1, false).getRangedAtk(), Eqp("Shield1", 1, false).getRangedAtk(), Item("weed1", false).getRangedAtk()));
         EnemyAttr boss = Lay(24, enm: Enemy("boss2")).getEnemy();
         Assert.True(Dngn.itemDropped(Item("weed1", false), 24));
         Assert.Equal(1100 - 40, boss.chp);

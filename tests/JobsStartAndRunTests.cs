@@ -106,6 +106,17 @@ public class JobsStartAndRunTests : GameTest
     }
 
     [Fact]
+    public void Job06_ThePickerOpensOnTheHeroInPlay()
+    {
+        Player.unlockChar(1);
+        Player.crntCharID = 1;                                // as a continued run's data sets it
+        Do("click StartPnl", "click CrntCharBtn", "click CharOkBtn");
+        Assert.Equal(1, Player.getCrntCharID());
+        Do("click CharChangeBtn", "click CharBtn0");
+        Assert.Contains("CharTMP=\"冒险者 / ", Look("CharSel"));
+    }
+
+    [Fact]
     public void Job07_ShopUnlocksAHeroForStonesSavedAtOnceAndPacksFailUnpaid()
     {
         Player.addFreeStone(600);
@@ -232,9 +243,13 @@ public class JobsStartAndRunTests : GameTest
     public void Job13_StairDoorAndABossPortalLeadOnSavingTheRun()
     {
         Run();
-        Do(Stair());
+        Dngn.useSeed = true;                                  // the next floor has a door on the stair's tile
+        int stair;
+        while ((stair = Array.IndexOf(Dngn.getStage(), GroundType.door)) < 0) Dngn.dngnSeed1++;
+        Lay(stair, (int)GroundType.stair);
+        Do("click Tile" + stair);
         Assert.Contains("FloorTMP: \"2F\"", Look());
-        Assert.Equal(2, ES2.Load<int>("temp01?tag=crntFloorNum"));
+        Assert.Equal((2, 0), (ES2.Load<int>("temp01?tag=crntFloorNum"), Dngn.crntDoorNum));
         int door = Dngn.tileAttrs.FindIndex(t => t.HasGround && !t.HasStair);
         Lay(door, (int)GroundType.door);
         Do("click Tile" + door);

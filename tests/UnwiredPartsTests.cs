@@ -36,7 +36,12 @@ public class PartStateMachineTests : PartTest
         var sm = new StateMachine<S>();
         sm.Add(S.Walk, () => log.Add("walk start"), () => log.Add("walk update"), () => log.Add("walk done"));
         sm.Add(S.Run, () => log.Add("run start"));
+        sm.Add(S.Idle, () => log.Add("idle start"));
 
+        sm.SetState(S.Idle);                                  // the first state, though crntState starts at it
+        Cmd.Frames(0.1f);
+        Assert.Equal(new[] { "idle start" }, log);
+        log.Clear();
         sm.SetState(S.Walk, 1f, 0.5f);
         Cmd.Frames(0.9f);
         Assert.Equal(S.Idle, sm.GetState());
@@ -89,6 +94,10 @@ public class PartStatsBarTests : PartTest
         Assert.Equal(bar.decCol, fill.color);
         Cmd.Frames(0.5f);
         Assert.Equal(30, bar.rearBar.value);                  // the rear eases down
+        bar.setCrntVal(90);
+        bar.setCrntVal(60, false);                            // stops the front's ease up
+        Cmd.Frames(0.5f);
+        Assert.Equal(60, bar.frontBar.value);
         bar.setInfo("30/100");
         Assert.Equal("30/100", bar.infoTMP.text);
     }
@@ -273,6 +282,12 @@ public class PartActorImgTests : PartTest
         Assert.Equal(Color.white, actor.actorSpr.color);
         actor.showActor();
         Assert.Contains("Actor: [idle", Look("Actor"));
+        actor.hideActor();
+        Cmd.Frames(0.2f);
+        actor.showActor();                                    // while the fade runs
+        Cmd.Frames(0.3f);
+        Assert.True(actor.gameObject.activeSelf);
+        Assert.Equal(Color.white, actor.actorSpr.color);
 
         actor.shakeActor();
         Cmd.Frames(0.1f);
@@ -377,7 +392,8 @@ public class PartWillSaveTests : PartTest
         var conv = Make<PositionConversionImpl>("Conv");
         conv.target = New("Target");
         conv.target.position = new Vector3(3, 4, 0);
-        conv.canvas = (RectTransform)Obj("Canvas").transform;
+        conv.canvas = (RectTransform)New("CamCanvas");
+        conv.canvas.position = new Vector3(10, 0, 0);
         conv.ugui = (RectTransform)New("Label", conv.canvas);
         conv.setUguiOnTargetWhenOverlay();
         Assert.Equal(new Vector3(3, 5.5f, 0), conv.ugui.position);

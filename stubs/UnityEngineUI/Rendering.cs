@@ -55,7 +55,7 @@ namespace UnityEngine
 
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
         {
-            localPoint = screenPoint;
+            localPoint = rect.InverseTransformPoint(screenPoint);
             return true;
         }
     }
