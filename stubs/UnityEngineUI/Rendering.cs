@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's rendering parts (UnityEngine): Sprite, SpriteRenderer, Camera,
-// Canvas, CanvasGroup and RectTransformUtility. Nothing is drawn; screen, world and canvas positions
-// are the same numbers.
+// Canvas, CanvasGroup and RectTransformUtility. Nothing is drawn; screen and world positions are the
+// same numbers, and a point local to a rect is taken in that rect's own space.
 namespace UnityEngine
 {
     /// <summary>Image asset; only its name matters here. The host makes one with `new Sprite { name = "asset73" }`.</summary>
