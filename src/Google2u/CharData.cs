@@ -139,8 +139,8 @@ namespace Google2u {
 		}
 
 		/// <summary>
-		/// An index outside 0 to 16 returns an empty string. List columns return the list's type
-		/// name rather than its contents.
+		/// An index outside 0 to 16 returns an empty string. List columns return their entries
+		/// joined by '|', as the cell holds them.
 		/// </summary>
 		public string GetStringDataByIndex(int index) {
 			string result = string.Empty;
@@ -152,10 +152,10 @@ namespace Google2u {
 					result = _sprID.ToString();
 					break;
 				case 2:
-					result = _name.ToString();
+					result = string.Join("|", _name);
 					break;
 				case 3:
-					result = _des.ToString();
+					result = string.Join("|", _des);
 					break;
 				case 4:
 					result = _cost.ToString();
@@ -194,7 +194,7 @@ namespace Google2u {
 					result = _weedVal.ToString();
 					break;
 				case 16:
-					result = _perkItem.ToString();
+					result = string.Join("|", _perkItem);
 					break;
 			}
 			return result;
@@ -214,10 +214,10 @@ namespace Google2u {
 					retval = _sprID.ToString();
 					break;
 				case "name":
-					retval = _name.ToString();
+					retval = string.Join("|", _name);
 					break;
 				case "des":
-					retval = _des.ToString();
+					retval = string.Join("|", _des);
 					break;
 				case "cost":
 					retval = _cost.ToString();
@@ -256,7 +256,7 @@ namespace Google2u {
 					retval = _weedVal.ToString();
 					break;
 				case "perkItem":
-					retval = _perkItem.ToString();
+					retval = string.Join("|", _perkItem);
 					break;
 			}
 			return retval;
@@ -266,8 +266,8 @@ namespace Google2u {
 			string result = string.Empty;
 			result += "{index : " + _index.ToString() + "} ";
 			result += "{sprID : " + _sprID.ToString() + "} ";
-			result += "{name : " + _name.ToString() + "} ";
-			result += "{des : " + _des.ToString() + "} ";
+			result += "{name : " + string.Join("|", _name) + "} ";
+			result += "{des : " + string.Join("|", _des) + "} ";
 			result += "{cost : " + _cost.ToString() + "} ";
 			result += "{mhp : " + _mhp.ToString() + "} ";
 			result += "{hunger : " + _hunger.ToString() + "} ";
@@ -280,7 +280,7 @@ namespace Google2u {
 			result += "{criDmg : " + _criDmg.ToString() + "} ";
 			result += "{weedSkl : " + _weedSkl.ToString() + "} ";
 			result += "{weedVal : " + _weedVal.ToString() + "} ";
-			result += "{perkItem : " + _perkItem.ToString() + "} ";
+			result += "{perkItem : " + string.Join("|", _perkItem) + "} ";
 			return result;
 		}
 	}

@@ -99,10 +99,10 @@ namespace Google2u {
 					result = _unknownRate.ToString();
 					break;
 				case 5:
-					result = _name.ToString();
+					result = string.Join("|", _name);
 					break;
 				case 6:
-					result = _des.ToString();
+					result = string.Join("|", _des);
 					break;
 			}
 			return result;
@@ -127,10 +127,10 @@ namespace Google2u {
 					retval = _unknownRate.ToString();
 					break;
 				case "name":
-					retval = _name.ToString();
+					retval = string.Join("|", _name);
 					break;
 				case "des":
-					retval = _des.ToString();
+					retval = string.Join("|", _des);
 					break;
 			}
 			return retval;
@@ -143,8 +143,8 @@ namespace Google2u {
 			result += "{scoreBonus : " + _scoreBonus.ToString() + "} ";
 			result += "{cursedRate : " + _cursedRate.ToString() + "} ";
 			result += "{unknownRate : " + _unknownRate.ToString() + "} ";
-			result += "{name : " + _name.ToString() + "} ";
-			result += "{des : " + _des.ToString() + "} ";
+			result += "{name : " + string.Join("|", _name) + "} ";
+			result += "{des : " + string.Join("|", _des) + "} ";
 			return result;
 		}
 	}

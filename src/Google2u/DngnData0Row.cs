@@ -97,7 +97,7 @@ namespace Google2u {
 		}
 
 		/// <summary>
-		/// List columns return the List type name, not their contents. Indices outside 0 to 9
+		/// List columns return their entries joined as the cell holds them. Indices outside 0 to 9
 		/// return an empty string.
 		/// </summary>
 		public string GetStringDataByIndex(int index) {
@@ -125,10 +125,10 @@ namespace Google2u {
 					result = _itemRank.ToString();
 					break;
 				case 7:
-					result = _enmList.ToString();
+					result = string.Join("|", _enmList);
 					break;
 				case 8:
-					result = _rate.ToString();
+					result = string.Join(",", _rate);
 					break;
 				case 9:
 					result = _eliteEnm.ToString();
@@ -162,10 +162,10 @@ namespace Google2u {
 					retval = _itemRank.ToString();
 					break;
 				case "enmList":
-					retval = _enmList.ToString();
+					retval = string.Join("|", _enmList);
 					break;
 				case "rate":
-					retval = _rate.ToString();
+					retval = string.Join(",", _rate);
 					break;
 				case "eliteEnm":
 					retval = _eliteEnm.ToString();
@@ -183,8 +183,8 @@ namespace Google2u {
 			result += "{weaponID : " + _weaponID.ToString() + "} ";
 			result += "{shieldID : " + _shieldID.ToString() + "} ";
 			result += "{itemRank : " + _itemRank.ToString() + "} ";
-			result += "{enmList : " + _enmList.ToString() + "} ";
-			result += "{rate : " + _rate.ToString() + "} ";
+			result += "{enmList : " + string.Join("|", _enmList) + "} ";
+			result += "{rate : " + string.Join(",", _rate) + "} ";
 			result += "{eliteEnm : " + _eliteEnm.ToString() + "} ";
 			return result;
 		}

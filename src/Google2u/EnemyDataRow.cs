@@ -94,10 +94,10 @@ namespace Google2u {
 					result = _sprID.ToString();
 					break;
 				case 2:
-					result = _familyType.ToString();
+					result = string.Join("|", _familyType);
 					break;
 				case 3:
-					result = _name.ToString();
+					result = string.Join("|", _name);
 					break;
 				case 4:
 					result = _hp.ToString();
@@ -137,10 +137,10 @@ namespace Google2u {
 					retval = _sprID.ToString();
 					break;
 				case "familyType":
-					retval = _familyType.ToString();
+					retval = string.Join("|", _familyType);
 					break;
 				case "name":
-					retval = _name.ToString();
+					retval = string.Join("|", _name);
 					break;
 				case "hp":
 					retval = _hp.ToString();
@@ -174,8 +174,8 @@ namespace Google2u {
 			string result = string.Empty;
 			result += "{index : " + _index.ToString() + "} ";
 			result += "{sprID : " + _sprID.ToString() + "} ";
-			result += "{familyType : " + _familyType.ToString() + "} ";
-			result += "{name : " + _name.ToString() + "} ";
+			result += "{familyType : " + string.Join("|", _familyType) + "} ";
+			result += "{name : " + string.Join("|", _name) + "} ";
 			result += "{hp : " + _hp.ToString() + "} ";
 			result += "{atk : " + _atk.ToString() + "} ";
 			result += "{def : " + _def.ToString() + "} ";

@@ -110,10 +110,10 @@ namespace Google2u
 				ret = _index.ToString() ;
 				break;
 			case 1:
-				ret = _name.ToString() ;
+				ret = string.Join("|", _name) ;
 				break;
 			case 2:
-				ret = _des.ToString() ;
+				ret = string.Join("|", _des) ;
 				break;
 			}
 
@@ -133,10 +133,10 @@ namespace Google2u
 				ret = _index.ToString() ;
 				break;
 			case "name":
-				ret = _name.ToString() ;
+				ret = string.Join("|", _name) ;
 				break;
 			case "des":
-				ret = _des.ToString() ;
+				ret = string.Join("|", _des) ;
 				break;
 			}
 
@@ -149,8 +149,8 @@ namespace Google2u
 			string outputString = string.Empty;
 			
 			outputString += "{index : " + _index.ToString() + "} ";
-			outputString += "{name : " + _name.ToString() + "} ";
-			outputString += "{des : " + _des.ToString() + "} ";
+			outputString += "{name : " + string.Join("|", _name) + "} ";
+			outputString += "{des : " + string.Join("|", _des) + "} ";
 
 			return outputString;
 		}

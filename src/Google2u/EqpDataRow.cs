@@ -194,10 +194,10 @@ namespace Google2u
 				ret = _sprID.ToString() ;
 				break;
 			case 2:
-				ret = _name.ToString() ;
+				ret = string.Join("|", _name) ;
 				break;
 			case 3:
-				ret = _des.ToString() ;
+				ret = string.Join("|", _des) ;
 				break;
 			case 4:
 				ret = _eqpType.ToString() ;
@@ -215,7 +215,7 @@ namespace Google2u
 				ret = _def.ToString() ;
 				break;
 			case 9:
-				ret = _mod.ToString() ;
+				ret = string.Join("|", _mod) ;
 				break;
 			case 10:
 				// float.ToString here uses the current culture, so the decimal separator can
@@ -243,10 +243,10 @@ namespace Google2u
 				ret = _sprID.ToString() ;
 				break;
 			case "name":
-				ret = _name.ToString() ;
+				ret = string.Join("|", _name) ;
 				break;
 			case "des":
-				ret = _des.ToString() ;
+				ret = string.Join("|", _des) ;
 				break;
 			case "eqpType":
 				ret = _eqpType.ToString() ;
@@ -264,7 +264,7 @@ namespace Google2u
 				ret = _def.ToString() ;
 				break;
 			case "mod":
-				ret = _mod.ToString() ;
+				ret = string.Join("|", _mod) ;
 				break;
 			case "modRate":
 				ret = _modRate.ToString() ;
@@ -281,14 +281,14 @@ namespace Google2u
 			
 			outputString += "{index : " + _index.ToString() + "} ";
 			outputString += "{sprID : " + _sprID.ToString() + "} ";
-			outputString += "{name : " + _name.ToString() + "} ";
-			outputString += "{des : " + _des.ToString() + "} ";
+			outputString += "{name : " + string.Join("|", _name) + "} ";
+			outputString += "{des : " + string.Join("|", _des) + "} ";
 			outputString += "{eqpType : " + _eqpType.ToString() + "} ";
 			outputString += "{durability : " + _durability.ToString() + "} ";
 			outputString += "{atk : " + _atk.ToString() + "} ";
 			outputString += "{rAtk : " + _rAtk.ToString() + "} ";
 			outputString += "{def : " + _def.ToString() + "} ";
-			outputString += "{mod : " + _mod.ToString() + "} ";
+			outputString += "{mod : " + string.Join("|", _mod) + "} ";
 			outputString += "{modRate : " + _modRate.ToString() + "} ";
 
 			return outputString;

@@ -65,10 +65,10 @@ public class BuffDataRow : IGoogle2uRow {
 				value = this._buffTrigger.ToString();
 				break;
 			case 2:
-				value = this._name.ToString();
+				value = string.Join("|", this._name);
 				break;
 			case 3:
-				value = this._des.ToString();
+				value = string.Join("|", this._des);
 				break;
 		}
 		return value;
@@ -84,10 +84,10 @@ public class BuffDataRow : IGoogle2uRow {
 				value = this._buffTrigger.ToString();
 				break;
 			case "name":
-				value = this._name.ToString();
+				value = string.Join("|", this._name);
 				break;
 			case "des":
-				value = this._des.ToString();
+				value = string.Join("|", this._des);
 				break;
 		}
 		return value;
@@ -97,8 +97,8 @@ public class BuffDataRow : IGoogle2uRow {
 		string value = string.Empty;
 		value = value + "{index : " + this._index.ToString() + "} ";
 		value = value + "{buffTrigger : " + this._buffTrigger.ToString() + "} ";
-		value = value + "{name : " + this._name.ToString() + "} ";
-		value = value + "{des : " + this._des.ToString() + "} ";
+		value = value + "{name : " + string.Join("|", this._name) + "} ";
+		value = value + "{des : " + string.Join("|", this._des) + "} ";
 		return value;
 	}
 

@@ -63,10 +63,10 @@ namespace Google2u
 			switch (index)
 			{
 			case 0:
-				result = this._name.ToString();
+				result = string.Join("|", this._name);
 				break;
 			case 1:
-				result = this._des.ToString();
+				result = string.Join("|", this._des);
 				break;
 			}
 			return result;
@@ -81,10 +81,10 @@ namespace Google2u
 			switch (colID)
 			{
 			case "name":
-				result = this._name.ToString();
+				result = string.Join("|", this._name);
 				break;
 			case "des":
-				result = this._des.ToString();
+				result = string.Join("|", this._des);
 				break;
 			}
 			return result;
@@ -93,8 +93,8 @@ namespace Google2u
 		public override string ToString()
 		{
 			string result = string.Empty;
-			result = result + "{name : " + this._name.ToString() + "} ";
-			result = result + "{des : " + this._des.ToString() + "} ";
+			result = result + "{name : " + string.Join("|", this._name) + "} ";
+			result = result + "{des : " + string.Join("|", this._des) + "} ";
 			return result;
 		}
 	}

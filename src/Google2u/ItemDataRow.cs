@@ -178,10 +178,10 @@ namespace Google2u
 				result = this._sprID.ToString();
 				break;
 			case 5:
-				result = this._name.ToString();
+				result = string.Join("|", this._name);
 				break;
 			case 6:
-				result = this._des.ToString();
+				result = string.Join("|", this._des);
 				break;
 			case 7:
 				result = this._itemType.ToString();
@@ -190,10 +190,10 @@ namespace Google2u
 				result = this._price.ToString();
 				break;
 			case 9:
-				result = this._fxType.ToString();
+				result = string.Join("|", this._fxType);
 				break;
 			case 10:
-				result = this._fxVal.ToString();
+				result = string.Join(",", this._fxVal);
 				break;
 			case 11:
 				result = this._rAtk.ToString();
@@ -227,10 +227,10 @@ namespace Google2u
 				result = this._sprID.ToString();
 				break;
 			case "name":
-				result = this._name.ToString();
+				result = string.Join("|", this._name);
 				break;
 			case "des":
-				result = this._des.ToString();
+				result = string.Join("|", this._des);
 				break;
 			case "itemType":
 				result = this._itemType.ToString();
@@ -239,10 +239,10 @@ namespace Google2u
 				result = this._price.ToString();
 				break;
 			case "fxType":
-				result = this._fxType.ToString();
+				result = string.Join("|", this._fxType);
 				break;
 			case "fxVal":
-				result = this._fxVal.ToString();
+				result = string.Join(",", this._fxVal);
 				break;
 			case "rAtk":
 				result = this._rAtk.ToString();
@@ -259,12 +259,12 @@ namespace Google2u
 			result = result + "{itemUID : " + this._itemUID.ToString() + "} ";
 			result = result + "{rank : " + this._rank.ToString() + "} ";
 			result = result + "{sprID : " + this._sprID.ToString() + "} ";
-			result = result + "{name : " + this._name.ToString() + "} ";
-			result = result + "{des : " + this._des.ToString() + "} ";
+			result = result + "{name : " + string.Join("|", this._name) + "} ";
+			result = result + "{des : " + string.Join("|", this._des) + "} ";
 			result = result + "{itemType : " + this._itemType.ToString() + "} ";
 			result = result + "{price : " + this._price.ToString() + "} ";
-			result = result + "{fxType : " + this._fxType.ToString() + "} ";
-			result = result + "{fxVal : " + this._fxVal.ToString() + "} ";
+			result = result + "{fxType : " + string.Join("|", this._fxType) + "} ";
+			result = result + "{fxVal : " + string.Join(",", this._fxVal) + "} ";
 			result = result + "{rAtk : " + this._rAtk.ToString() + "} ";
 			return result;
 		}

@@ -58,8 +58,8 @@ public class ModDataRow : IGoogle2uRow
 		case 0: ret = _index.ToString(); break;
 		case 1: ret = _modUID.ToString(); break;
 		case 2: ret = _modType.ToString(); break;
-		case 3: ret = _name.ToString(); break;
-		case 4: ret = _des.ToString(); break;
+		case 3: ret = string.Join("|", _name); break;
+		case 4: ret = string.Join("|", _des); break;
 		}
 		return ret;
 	}
@@ -69,8 +69,8 @@ public class ModDataRow : IGoogle2uRow
 		case "index": ret = _index.ToString(); break;
 		case "modUID": ret = _modUID.ToString(); break;
 		case "modType": ret = _modType.ToString(); break;
-		case "name": ret = _name.ToString(); break;
-		case "des": ret = _des.ToString(); break;
+		case "name": ret = string.Join("|", _name); break;
+		case "des": ret = string.Join("|", _des); break;
 		}
 		return ret;
 	}
@@ -80,8 +80,8 @@ public class ModDataRow : IGoogle2uRow
 		ret += "{index : "+_index.ToString()+"} ";
 		ret += "{modUID : "+_modUID.ToString()+"} ";
 		ret += "{modType : "+_modType.ToString()+"} ";
-		ret += "{name : "+_name.ToString()+"} ";
-		ret += "{des : "+_des.ToString()+"} ";
+		ret += "{name : "+string.Join("|", _name)+"} ";
+		ret += "{des : "+string.Join("|", _des)+"} ";
 		return ret;
 	}
 }
