@@ -48,8 +48,8 @@ public class StateMachine<T> where T : struct
   }
 
   /// <summary>
-  /// A request for the current state is ignored once a state has been set. A nonzero delay replaces any pending delayed
-  /// change; zero switches at once.
+  /// A request for the current state is ignored once a state has been set. A nonzero delay
+  /// replaces any pending delayed change; zero switches at once.
   /// </summary>
   public void SetState(T key, float delay = 0f, float wait = 0f)
   {

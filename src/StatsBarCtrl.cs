@@ -29,18 +29,16 @@ public class StatsBarCtrl : MonoBehaviour
 	}
 	public void setCrntVal(float crnt, bool withTween = true)
 	{
+		// Any running tween first jumps to its end value, so it cannot overwrite a direct set and the
+		// comparison below uses the settled value.
+		frontBar.DOComplete();
+		rearBar.DOComplete();
 		if(withTween == false)
 		{
-			frontBar.DOComplete();
-			rearBar.DOComplete();
 			frontBar.value = crnt;
 			rearBar.value = crnt;
 			return;
 		}
-		// Any running tween first jumps to its end value, so the comparison below uses the settled
-		// value.
-		frontBar.DOComplete();
-		rearBar.DOComplete();
 		// On a gain the rear bar jumps ahead and the front eases up to it. On a loss the front
 		// drops at once and the rear eases down. An equal value takes the loss branch.
 		if(crnt > frontBar.value)
