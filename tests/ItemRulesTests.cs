@@ -1,4 +1,4 @@
-// The rules jobs 17-28 rest on (issue 8): item use, equipment, inventory and container slots, the
+// The rules jobs 17-28 rest on: item use, equipment, inventory and container slots, the
 // merge/identify/dispel books, throws and casts, the result's video reward, purchases and saving.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The rules jobs 1-16 rest on (issue 7): damage, range patterns and grass patches, floor generation,
+// The rules jobs 1-16 rest on: damage, range patterns and grass patches, floor generation,
 // levels, hunger and death, score and reward, stone spending and hero costs, the wait button's hold.
 using System.Collections.Generic;
 using System.Linq;
@@ -58,24 +58,24 @@ public class RulesRunTests : GameTest
     public void RuleTileDamageStopsAtGrassFindsNoEnemyOrMisses()
     {
         var tile = new TileAttr();
-        EnemyAttr slime = Enemy("enemy14");
-        tile.setTile(0, null, slime, 1);
+        EnemyAttr turtle = Enemy("enemy14");
+        tile.setTile(0, null, turtle, 1);
         AtkAttr grass = Atk(5, true);
         grass.hitRate = 2;
         Assert.True(tile.giveDmgToEnemy(grass).wasGrass);
-        Assert.Equal(slime.mhp, slime.chp);
+        Assert.Equal(turtle.mhp, turtle.chp);
         tile.grs = 0;
         AtkAttr miss = Atk(5, true);
         miss.hitRate = 0;
         AtkAttr missed = tile.giveDmgToEnemy(miss);
         Assert.True(missed.wasMissed);
         Assert.False(missed.wasHit);
-        Assert.Equal(slime.mhp, slime.chp);
+        Assert.Equal(turtle.mhp, turtle.chp);
         AtkAttr hit = Atk(5, true);
         hit.hitRate = 2;
         hit.criRate = 0;
         Assert.True(tile.giveDmgToEnemy(hit).wasHit);
-        Assert.Equal(slime.mhp - 5, slime.chp);
+        Assert.Equal(turtle.mhp - 5, turtle.chp);
         tile.removeEnemy();
         AtkAttr none = tile.giveDmgToEnemy(Atk(5, true));
         Assert.True(none.hasNoEnemy);
