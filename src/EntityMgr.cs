@@ -77,7 +77,7 @@ public class EntityMgr : SingletonMonoBehaviour<EntityMgr>{
     private GameObject tInstantiatePrefab(
         string objName, GameObject prefab, Transform parent, Vector3 pos
     ) {
-        GameObject go = Instantiate(prefab) as GameObject;
+        GameObject go = Instantiate(prefab);
         go.name = objName;
         go.transform.SetParent(parent, false);
         go.transform.localPosition = pos;
@@ -87,7 +87,7 @@ public class EntityMgr : SingletonMonoBehaviour<EntityMgr>{
     private GameObject tInstantiatePrefab(
         string objName, GameObject prefab, Transform parent
     ) {
-        GameObject go = Instantiate(prefab) as GameObject;
+        GameObject go = Instantiate(prefab);
         go.name = objName;
         go.transform.SetParent(parent, false);
         go.transform.localPosition = prefab.transform.localPosition;
@@ -121,14 +121,14 @@ public class EntityMgr : SingletonMonoBehaviour<EntityMgr>{
     }
 
     public Vector3 getUguiPosOnTargetWhenCamera(Vector3 targetPos, Vector3 offset) {
-        Vector2 screenpoint;
-        Vector2 uguiPos = RectTransformUtility.WorldToScreenPoint(
+        Vector2 localPos;
+        Vector2 screenPos = RectTransformUtility.WorldToScreenPoint(
             Camera.main , targetPos + offset
         );
         RectTransformUtility.ScreenPointToLocalPointInRectangle(
-            canvas , uguiPos 	, Camera.main, out screenpoint
+            canvas , screenPos 	, Camera.main, out localPos
         );
-        return screenpoint;
+        return localPos;
     }
 
 

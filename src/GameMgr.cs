@@ -44,12 +44,12 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>{
         });
 
         for(int i=0; i < langTgls.Count; i++){
-            int temp = i;
-            langTgls[temp]
+            int langID = i;
+            langTgls[langID]
                 .OnPointerClickAsObservable()
-                .Where(x => langTgls[temp].isOn == true)
+                .Where(x => langTgls[langID].isOn == true)
                 .Subscribe(x => {
-                    langChanged(temp);
+                    langChanged(langID);
                 });
         }
 

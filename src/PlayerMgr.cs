@@ -107,53 +107,53 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 		for(int i = 0; i < invBtns.Count; i++)
 		{
 			// The loop variable is copied so that each subscription keeps its own slot index.
-			int temp = i;
-			invBtns[temp].OnClick
+			int slot = i;
+			invBtns[slot].OnClick
 				.Subscribe(x => {
 					// thisItem is read at click time, not at subscribe time, so the button acts on
 					// whatever item updateInvBtns last placed in it.
-					switch (invBtns[temp].thisItem.itemType){
+					switch (invBtns[slot].thisItem.itemType){
 					case ItemType.csm:
-						useItem(invBtns[temp].thisItem);
+						useItem(invBtns[slot].thisItem);
 					break;
 					case ItemType.eqp:
-						eqpItem(invBtns[temp].thisItem);
+						eqpItem(invBtns[slot].thisItem);
 					break;
 					case ItemType.cntn:
-						openContainer(invBtns[temp].thisItem);
+						openContainer(invBtns[slot].thisItem);
 					break;
 					case ItemType.meld:
 						if(canOpenItemPnl())//他のパネルが開いていなかったら
-						{openMergePnl(invBtns[temp].thisItem);}
+						{openMergePnl(invBtns[slot].thisItem);}
 					break;
 					case ItemType.identify:
 						if(canOpenItemPnl())
-						{openIdentifyPnl(invBtns[temp].thisItem);}
+						{openIdentifyPnl(invBtns[slot].thisItem);}
 					break;
 					case ItemType.dispel:
 						if(canOpenItemPnl())
-						{openDispelPnl(invBtns[temp].thisItem);}
+						{openDispelPnl(invBtns[slot].thisItem);}
 					break;
 					}
 					});
-			invBtns[temp].OnBeginDragRx
+			invBtns[slot].OnBeginDragRx
 				.Subscribe(x => {
-					SingletonMonoBehaviour<EntityMgr>.Instance.createDrgItem(invBtns[temp].thisItem.SprID, invBtns[temp].thisItem.getItemName(), x);
-					DragItem = invBtns[temp].thisItem;
+					SingletonMonoBehaviour<EntityMgr>.Instance.createDrgItem(invBtns[slot].thisItem.SprID, invBtns[slot].thisItem.getItemName(), x);
+					DragItem = invBtns[slot].thisItem;
 					}
 					);
-			invBtns[temp].OnDragRx
+			invBtns[slot].OnDragRx
 				.Subscribe(x => {
 					SingletonMonoBehaviour<EntityMgr>.Instance.moveDrgItem(x);
 					
 					}
 					);
-			invBtns[temp].OnEndDragRx
+			invBtns[slot].OnEndDragRx
 				.Subscribe(x => {
 					dragDone();
 					}
 					);
-			invBtns[temp].OnDropRx
+			invBtns[slot].OnDropRx
 				.Subscribe(_ =>{
 					if(SingletonMonoBehaviour<PlayerMgr>.Instance.HasDragItem)
 					{
@@ -163,9 +163,9 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 						// its source only once the add has succeeded.
 						switch (ia.invType) {
 						case InvType.inv:
-							if (tSlotHasItem (temp)) {
-								if (tSlotItemIsCntn (temp)) {
-									bool isSuccessAdding = tGetCntnInSlot (temp).addItemToCntn (ia);
+							if (tSlotHasItem (slot)) {
+								if (tSlotItemIsCntn (slot)) {
+									bool isSuccessAdding = tGetCntnInSlot (slot).addItemToCntn (ia);
                                     if(isSuccessAdding)
                                     {
                                         removeItemFromInv(ia);
@@ -177,19 +177,19 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 									// item's old slot first, then the dragged item takes the
 									// target. Reversing this order would make the lookup find the
 									// dragged item instead.
-									tMoveSlotItemTo (temp, ia.getInvSlot ());
-                                    ia.setInvSlot (temp, InvType.inv);
+									tMoveSlotItemTo (slot, ia.getInvSlot ());
+                                    ia.setInvSlot (slot, InvType.inv);
 								}
 
 							} else {
-								ia.setInvSlot (temp, InvType.inv);
+								ia.setInvSlot (slot, InvType.inv);
 							}
 							break;
 						case InvType.cntn:
 							//move to inv
-							if (tSlotHasItem (temp)) {
-								if (tSlotItemIsCntn (temp)) {
-                                        bool isSuccessAdding = tGetCntnInSlot (temp).addItemToCntn (ia);
+							if (tSlotHasItem (slot)) {
+								if (tSlotItemIsCntn (slot)) {
+                                        bool isSuccessAdding = tGetCntnInSlot (slot).addItemToCntn (ia);
                                         if(isSuccessAdding)
                                         {
                                             cntnPnl.removeItemFromCntn (ia);
@@ -197,7 +197,7 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
                                         }
 								}
 							} else {
-								bool isSucAdd = SingletonMonoBehaviour<PlayerMgr>.Instance.addItemToInv (ia, temp);
+								bool isSucAdd = SingletonMonoBehaviour<PlayerMgr>.Instance.addItemToInv (ia, slot);
 								if (isSucAdd) {
 									cntnPnl.removeItemFromCntn (ia);
 								}
@@ -301,7 +301,7 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 		perkList.AddRange(c._perkItem);
 		// Only the level is carried across the move, so the threshold is rebuilt from it. crntExp,
 		// chp and cHunger are left as they were.
-		nextExp = nextExp = calcNextExp(crntLv);//レベル引き継いだのでnextも引き継ぐ
+		nextExp = calcNextExp(crntLv);//レベル引き継いだのでnextも引き継ぐ
 		crntWeapon = null;
 		crntShield = null;
 
@@ -555,8 +555,8 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 		{
 			// Use takes one from the stack. The item leaves its source only when the stack reaches
 			// 0.
-			int cn = ia.cnsmItem(1);
-			if(cn == 0){
+			int remainQty = ia.cnsmItem(1);
+			if(remainQty == 0){
 				switch(ia.invType)
 				{
 				case InvType.inv:removeItemFromInv(ia); break;
@@ -720,11 +720,11 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 	//ポーチ類からポーチを開く動作ができるか
 	public bool canOpenItemPnl()
 	{
-		bool otherPnlInv = false;
-		otherPnlInv |= mergePnl.gameObject.activeSelf;
-		otherPnlInv |= identifyPnl.gameObject.activeSelf;
-		otherPnlInv |= dispelPnl.gameObject.activeSelf;
-		return !otherPnlInv;
+		bool otherPnlOpen = false;
+		otherPnlOpen |= mergePnl.gameObject.activeSelf;
+		otherPnlOpen |= identifyPnl.gameObject.activeSelf;
+		otherPnlOpen |= dispelPnl.gameObject.activeSelf;
+		return !otherPnlOpen;
 	}
 
 	public void updatePlayerInfo()
@@ -772,8 +772,7 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 	{
 		// Worked numbers: lv 1 gives ceil(0.5*2)*10 = 10, lv 2 gives ceil(0.5*4)*10 = 20, lv 3
 		// gives ceil(0.5*8)*10 = 40. The result is always a multiple of 10.
-		int exp = Mathf.CeilToInt(0.5f * ((lv * lv) - lv + 2)) * 10;
-		return exp;
+		return Mathf.CeilToInt(0.5f * ((lv * lv) - lv + 2)) * 10;
 	}
 
 	public int getPlayerAtk()
@@ -1077,17 +1076,17 @@ public class PlayerMgr : SingletonMonoBehaviour<PlayerMgr>
 		// An empty list returns slot 0 directly. It assumes at least one button exists.
 		if(itemList.Count <= 0){return 0;}
 
-		int[] boolList = new int[invBtns.Count];
+		int[] slotTaken = new int[invBtns.Count];
 		
 		for (int i = 0; i < itemList.Count; i ++)
 		{
-			boolList[itemList[i].getInvSlot()] = 1;
+			slotTaken[itemList[i].getInvSlot()] = 1;
 		}
-		int retNum = -1;
-		for(int i = 0; i < boolList.Length; i++){
-			if(boolList[i] == 0){retNum = i;break;}
+		int emptySlot = -1;
+		for(int i = 0; i < slotTaken.Length; i++){
+			if(slotTaken[i] == 0){emptySlot = i;break;}
 		}
-		return retNum;
+		return emptySlot;
 	}
 
 	bool tSlotHasItem(int slot)

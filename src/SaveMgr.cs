@@ -210,23 +210,21 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr>
 
     void tLoadItemList()
     {
-        string subFileName = continueDataTag;
-
         // Loading rebuilds the list with all non-container items first, then all containers, so
         // the original mixed order is not kept.
         SingletonMonoBehaviour<PlayerMgr>.Instance.itemList.Clear();
         List<ItemAttr> itemList = new List<ItemAttr>();
-        if (ES2.Exists(subFileName + "?tag=itemList"))
+        if (ES2.Exists(continueDataTag + "?tag=itemList"))
         {
-            itemList = ES2.LoadList<ItemAttr>(subFileName + "?tag=itemList");
+            itemList = ES2.LoadList<ItemAttr>(continueDataTag + "?tag=itemList");
             SingletonMonoBehaviour<PlayerMgr>.Instance.itemList.AddRange(itemList);
         }
         List<CntnAttr> cntnList = new List<CntnAttr>();
-        if (ES2.Exists(subFileName + "?tag=cntnList"))
+        if (ES2.Exists(continueDataTag + "?tag=cntnList"))
         {
-            cntnList = ES2.LoadList<CntnAttr>(subFileName + "?tag=cntnList");
+            cntnList = ES2.LoadList<CntnAttr>(continueDataTag + "?tag=cntnList");
             SingletonMonoBehaviour<PlayerMgr>.Instance.itemList.AddRange(
-                cntnList.Select(x => (ItemAttr)x).ToList()
+                cntnList
             );
         }
     }
@@ -533,9 +531,7 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr>
         // Example: a stored time of 1000 with the clock now at 4600 gives 3600 seconds. A gap of
         // 40000 is capped at maxIdleTime, 28800. A clock set back gives a negative result.
         long seconds = loadIdleTime > 0 ? crntTime - loadIdleTime : 0;
-        int result = seconds > maxIdleTime ? maxIdleTime : (int)seconds;
-
-        return result;
+        return seconds > maxIdleTime ? maxIdleTime : (int)seconds;
     }
 
     void tSaveCrntTime()
