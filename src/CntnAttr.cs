@@ -63,7 +63,7 @@ public class CntnAttr : ItemAttr {
 
     /// <summary>
     /// Returns the lowest free slot, or -1 when full. Example: size 4, slots 0 and 2 taken gives 1.
-    /// Every stored item's slot must lie in 0..maxCntnSize-1 to index tempFlags.
+    /// Every stored item's slot must lie in 0..maxCntnSize-1 to index slotTaken.
     /// </summary>
     private int tGetEmptyInvSlot () {
         // An empty container always gets slot 0.
@@ -71,14 +71,14 @@ public class CntnAttr : ItemAttr {
             return 0;
         }
 
-        int[] tempFlags = new int[maxCntnSize];
+        int[] slotTaken = new int[maxCntnSize];
         for (int i = 0; i < itemList.Count; i++) {
-            tempFlags [itemList [i].getInvSlot ()] = 1;
+            slotTaken [itemList [i].getInvSlot ()] = 1;
         }
 
         int newSlot = -1;
-        for (int j = 0; j < tempFlags.Length; j++) {
-            if (tempFlags [j] == 0) {
+        for (int j = 0; j < slotTaken.Length; j++) {
+            if (slotTaken [j] == 0) {
                 newSlot = j;
                 break;
             }

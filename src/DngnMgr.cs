@@ -184,18 +184,18 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 
 		for (int i = 0; i < groundTypes.Length; i++) {
 			TileAttr tTileAttr = new TileAttr();
-			int tIndex;
+			int tGrassID;
 			// A weighted pick among three choices with weights 10 : 10 : 0.5, giving about 48.8%,
 			// 48.8% and 2.4%.
-			tIndex = GameMgr.tWeightedIndex(new List<float> { 10.0f, 10.0f, 0.5f }, 1);
+			tGrassID = GameMgr.tWeightedIndex(new List<float> { 10.0f, 10.0f, 0.5f }, 1);
 
 			ItemAttr tItemAttr = null;
 			EnemyAttr tEnemyAttr = null;
 
 			//doorからくるやつはone more chanceのチャンスを減らす
-			float tMinus = 1.0f - Mathf.Pow(0.87f,(float)crntDoorNum);
-			if (Random.value <= tMinus) {
-				tIndex = 0;
+			float tNoGrassRate = 1.0f - Mathf.Pow(0.87f,crntDoorNum);
+			if (Random.value <= tNoGrassRate) {
+				tGrassID = 0;
 			}
 
 
@@ -215,22 +215,22 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 					} else if (crntFloorData.isMidBoss) {
 						tEnemyAttr = createEnemy(EnemyType.MidBoss);
 					}
-					tIndex = 1;
+					tGrassID = 1;
 					break;
 				case GroundType.door:
 					tItemAttr = createRandomItem();
 					tEnemyAttr = createEnemy(EnemyType.Mob);
-					tIndex = 1;
+					tGrassID = 1;
 					break;
 				case GroundType.portal:
-					tIndex = 1;
+					tGrassID = 1;
 					break;
 				default:
 
 					break;
 			}
 
-			tTileAttr.setTile((int)groundTypes[i], tItemAttr, tEnemyAttr, tIndex);
+			tTileAttr.setTile((int)groundTypes[i], tItemAttr, tEnemyAttr, tGrassID);
 			tileAttrs.Add(tTileAttr);
 		}
 
@@ -302,7 +302,7 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 		tGroundTypes[tStairIndex] = GroundType.stair;
 
 		//階段とドアの同時生成確率
-		float tDoorCreateRate = Mathf.Pow(0.87f,(float)crntDoorNum);
+		float tDoorCreateRate = Mathf.Pow(0.87f,crntDoorNum);
 		if (crntDoorNum >= 4) tDoorCreateRate *= 0.5f;
 		if (tStairIndex == tDoorIndex) tDoorCreateRate = 0;
 		if (Random.value < tDoorCreateRate) {
@@ -571,8 +571,8 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 				case EnemySkl.curseItem:
 					//E-score 
 					//補正なし
-					float tEnemySklRate1 = 0.25f;//ほぼ使われない装備品、効果のないスキルあり
-					if (Random.value < tEnemySklRate1) {
+					float tCurseRate = 0.25f;//ほぼ使われない装備品、効果のないスキルあり
+					if (Random.value < tCurseRate) {
 						ItemAttr tItemAttr = SingletonMonoBehaviour<PlayerMgr>.Instance.getRandomItemInInv();
 						if (tItemAttr != null) {
 							tItemAttr.IsCursed = true;
@@ -589,8 +589,8 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 				case EnemySkl.rustEqp:
 					//E-score 0.89%
 					//補正なし  
-					float tEnemySklRate2 = 0.75f;
-					if (Random.value < tEnemySklRate2) {
+					float tRustRate = 0.75f;
+					if (Random.value < tRustRate) {
 						ItemAttr tItemAttr = SingletonMonoBehaviour<PlayerMgr>.Instance.getRandomCrntEqp();
 
 						if (tItemAttr != null) {
@@ -877,14 +877,14 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 	public void createStairs(int tileID)
 	{
 		//階段に変更。中身は消す
-		tileAttrs[tileID].setTile(1, null, null, 0);
+		tileAttrs[tileID].setTile((int)GroundType.stair, null, null, 0);
 		updateTileByID(tileID);
 	}
 
 	public void createPortal(int tileID)
 	{
 		//特別な階段に変更。中身は消す
-		tileAttrs[tileID].setTile(3, null, null, 0);
+		tileAttrs[tileID].setTile((int)GroundType.portal, null, null, 0);
 		updateTileByID(tileID);
 	}
 
@@ -1004,11 +1004,11 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 		//よく考えたら草を攻撃に使うのおかしい。 若干ズルになるかも。 もし、攻撃するなら、タップで吸ってから置こう。
 		if (ia.itemType == ItemType.cast && !ia.IsCursed) {
 			//設置型
-			bool tBool = itemUsed(ia, tileID);
+			bool tWasUsed = itemUsed(ia, tileID);
 			// A placed cast item returns early and runs its own turn, skipping the redraw and drop
 			// logic below.
 			nextTurn();
-			return tBool;
+			return tWasUsed;
 		} else {
 			//アイテムを置く
 			if (tileAttrs[tileID].HasGrass) {
@@ -1036,7 +1036,6 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 
 	public bool itemUsed(ItemAttr ia, int tileID)
 	{
-		bool tBool = true;
 
 		//投げで置くスキル系(ボム/草)
 		AtkAttr tPlayerAttackAa = new AtkAttr();
@@ -1088,7 +1087,7 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 			}
 		}
 
-		return tBool;
+		return true;
 	}
 
 	public void enemyDied(int tileID, bool useSkl = true)
@@ -1192,9 +1191,7 @@ public class DngnMgr : SingletonMonoBehaviour<DngnMgr>
 
 
 		//対象アイテムの取得
-		ModType result = GameMgr.tStrToEnum<ModType>(tUID);
-
-		return result;
+		return GameMgr.tStrToEnum<ModType>(tUID);
 	}
 
 

@@ -164,7 +164,6 @@ public class EnemyAttr {
     }
 
     public int getAtk () {
-        int atk = this.atk;
         return atk; //基礎ダメージ
     }
 

@@ -11,10 +11,10 @@ public class ItemAttr {
     /// <summary>
     /// Sprite IDs shown in place of the real sprite while the item is unknown.
     /// </summary>
-    private const int eqpWeaponItemID = 112;
-    private const int eqpShieldItemID = 144;
-    private const int cntnUnknownItemID = 86;
-    private const int defaultUnknownItemID = 73;
+    private const int unknownWeaponSprID = 112;
+    private const int unknownShieldSprID = 144;
+    private const int unknownCntnSprID = 86;
+    private const int unknownDefaultSprID = 73;
 
     [SerializeField] public string itemName;
 
@@ -148,15 +148,15 @@ public class ItemAttr {
             switch (itemType) {
             case ItemType.eqp:
                 // Any eqpType other than Weapon shows the shield sprite.
-                sprID = eqpType == EqpType.Weapon ? eqpWeaponItemID : eqpShieldItemID;
+                sprID = eqpType == EqpType.Weapon ? unknownWeaponSprID : unknownShieldSprID;
                 break;
 
             case ItemType.cntn:
-                sprID = cntnUnknownItemID;
+                sprID = unknownCntnSprID;
                 break;
 
             default:
-                sprID = defaultUnknownItemID;
+                sprID = unknownDefaultSprID;
                 break;
             }
         }
@@ -207,8 +207,7 @@ public class ItemAttr {
     /// </summary>
     /// <returns>The durability string.</returns>
     public string getDurabilityStr () {
-        string dStr = durability.ToString ();
-        return dStr;
+        return durability.ToString ();
     }
 
     /// <summary>
@@ -279,13 +278,11 @@ public class ItemAttr {
     /// <returns>The atk.</returns>
     public int getAtk () {
         // forgeNum adds to the base. A cursed item subtracts 1.
-        int atkVal = atk + forgeNum;
-        return atkVal;
+        return atk + forgeNum;
     }
 
     public int getDef () {
-        int defVal = def + forgeNum;
-        return defVal;
+        return def + forgeNum;
     }
 
     /// <summary>
@@ -373,7 +370,6 @@ public class ItemAttr {
     }
 
     public string getItemInfoStr () {
-        string iStr = string.Format ("{0} : {1}", getItemName (), getItemDes ());
-        return iStr;
+        return string.Format ("{0} : {1}", getItemName (), getItemDes ());
     }
 }
