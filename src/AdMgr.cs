@@ -70,7 +70,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
     {
         // Retry 30 seconds after a failed load if a network is reachable; with no network, wait
         // another 30 seconds and check again.
-        var token = Observable.Timer(System.TimeSpan.FromSeconds(30)).Subscribe(_ =>
+        Observable.Timer(System.TimeSpan.FromSeconds(30)).Subscribe(_ =>
         {
             if (tCheckInternet())
             {
@@ -206,18 +206,15 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
 
     private bool showUnityAds()
     {
-        bool isVideoAd = false;
         if (!Advertisement.IsReady(INTEGRATION_ID)) 
         {
             Debug.Log(string.Format("Ads not ready for zone '{0}'", INTEGRATION_ID));
-            isVideoAd   = false;
-            return isVideoAd;
+            return false;
         }
  
         var options = new ShowOptions { resultCallback = HandleUnityAdsResult };
         Advertisement.Show(INTEGRATION_ID, options);
-        isVideoAd       = true;
-        return isVideoAd;
+        return true;
     }
     private void HandleUnityAdsResult(ShowResult result) 
     {		
@@ -255,14 +252,14 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
     #endregion
     private bool tCheckInternet()
     {
-        bool flag = false;
+        bool isReachable = false;
         // Any reachable network counts as online.
         switch (Application.internetReachability)
         {
-            case NetworkReachability.NotReachable: flag = false; break;
-            case NetworkReachability.ReachableViaCarrierDataNetwork: flag = true; break;
-            case NetworkReachability.ReachableViaLocalAreaNetwork: flag = true; break;
+            case NetworkReachability.NotReachable: isReachable = false; break;
+            case NetworkReachability.ReachableViaCarrierDataNetwork: isReachable = true; break;
+            case NetworkReachability.ReachableViaLocalAreaNetwork: isReachable = true; break;
         }
-        return flag;
+        return isReachable;
     }
 }

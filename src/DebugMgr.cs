@@ -51,28 +51,28 @@ public class DebugMgr : SingletonMonoBehaviour<DebugMgr> {
 
         // functions
         for (int i = 0; i < debugBtns.Count; i++) {
-            int temp = i;
-            if (temp < debugActions.Count) {
-                debugBtns[temp].setBtn(this.debugActions[temp].Method.Name);
-                debugBtns[temp].OnClick.Subscribe(x => {
-                    debugActions[temp]();
+            int btnID = i;
+            if (btnID < debugActions.Count) {
+                debugBtns[btnID].setBtn(this.debugActions[btnID].Method.Name);
+                debugBtns[btnID].OnClick.Subscribe(x => {
+                    debugActions[btnID]();
                 });
             }
             else {
-                debugBtns[temp].setBtn(string.Empty);
+                debugBtns[btnID].setBtn(string.Empty);
             }
         }
 
         for (int i = 0; i < testBtns.Count; i++) {
-            int temp = i;
-            if (temp < testActions.Count) {
-                testBtns[temp].setBtn(this.testActions[temp].Method.Name);
-                testBtns[temp].OnClick.Subscribe(x => {
-                    testActions[temp]();
+            int btnID = i;
+            if (btnID < testActions.Count) {
+                testBtns[btnID].setBtn(this.testActions[btnID].Method.Name);
+                testBtns[btnID].OnClick.Subscribe(x => {
+                    testActions[btnID]();
                 });
             }
             else {
-                testBtns[temp].setBtn(string.Empty);
+                testBtns[btnID].setBtn(string.Empty);
             }
         }
     }

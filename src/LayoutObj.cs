@@ -31,11 +31,11 @@ public class LayoutObj:MonoBehaviour
         var row=0f;
         for(var idx=0;idx<thisChild.Count;idx++)
         {
-            // Integer division: idx 5 with columnNum 3 gives column 1 and row 2, so the position
+            // Integer division: idx 5 with columnNum 3 gives row 1 and column 2, so the position
             // is 2*nextClmPos + nextRowPos, times coef.
-            column=idx/columnNum;
-            row=idx%columnNum;
-            var nextPos=nextClmPos*row+nextRowPos*column;
+            row=idx/columnNum;
+            column=idx%columnNum;
+            var nextPos=nextClmPos*column+nextRowPos*row;
             nextPos*=coef;
             thisChild[idx].localPosition=nextPos+offset;            
         }

@@ -200,7 +200,7 @@ public class LogTextImpl: MonoBehaviour
     }
     public void Log2(string str)
     {
-        int len=5;
+        int len=logStrs.Length;
         for(int i=len-1;0<i;i--)
         {
             logStrs[i]=logStrs[i-1];
@@ -270,8 +270,7 @@ public class LvUpImpl{
     }
 
     private int calcNextExp(int lv){
-        int retInt=lv*100;
-        return retInt;
+        return lv*100;
     }
 }
 public class PositionConversionImpl : MonoBehaviour
@@ -287,10 +286,10 @@ public class PositionConversionImpl : MonoBehaviour
 	}
     public void setUguiOnTargetWhenCamera()
 	{
-		Vector2 proPos;
-		Vector2 worldPos=RectTransformUtility.WorldToScreenPoint(Camera.main, target.position+offset);
-		RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas, worldPos, Camera.main, out proPos);
-		ugui.localPosition=proPos;
+		Vector2 localPos;
+		Vector2 screenPos=RectTransformUtility.WorldToScreenPoint(Camera.main, target.position+offset);
+		RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas, screenPos, Camera.main, out localPos);
+		ugui.localPosition=localPos;
 	}
 }
 public class ReferAttrListImpl{
