@@ -37,16 +37,16 @@ public class CharSelPnlCtrl : MonoBehaviour {
         for (int i = 0; i < allCharBtns.Count; i++) {
             // A per-iteration copy, so each closure keeps its own index instead of the final loop
             // value.
-            int temp = i;
-            allCharBtns [temp].OnClick.Subscribe (x => {
+            int charID = i;
+            allCharBtns [charID].OnClick.Subscribe (x => {
                 // Re-clicking the shown hero does nothing, and locked heroes only raise an alert.
-                if (crntCharID == temp) {
+                if (crntCharID == charID) {
                     return;
-                } else if (SingletonMonoBehaviour<PlayerMgr>.Instance.charIsUnlocked (temp)) {
-                    crntCharID = temp;
-                    charImg.setSpr (SingletonMonoBehaviour<DBMgr>.Instance.getCharSprArray (temp).ToList ());
-                    charTMP.SetText (string.Format ("{0}\n{1}", Google2u.CharData.Instance.Rows [temp]._name [SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex ()], 
-                        Google2u.CharData.Instance.Rows [temp]._des [SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex ()]));
+                } else if (SingletonMonoBehaviour<PlayerMgr>.Instance.charIsUnlocked (charID)) {
+                    crntCharID = charID;
+                    charImg.setSpr (SingletonMonoBehaviour<DBMgr>.Instance.getCharSprArray (charID).ToList ());
+                    charTMP.SetText (string.Format ("{0}\n{1}", Google2u.CharData.Instance.Rows [charID]._name [SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex ()], 
+                        Google2u.CharData.Instance.Rows [charID]._des [SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex ()]));
                 } else {
                     SingletonMonoBehaviour<ViewMgr>.Instance.showAlartMsg ("无法使用。", 1.4f);
                 }

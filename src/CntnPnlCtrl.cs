@@ -48,13 +48,13 @@ public class CntnPnlCtrl : MonoBehaviour {
 		for(int i = 0; i < invBtns.Count; i ++) {
 			// Copy of the loop index so each lambda keeps its own slot number rather than the
 			// final value of i.
-			int temp = i;
-			invBtns[temp].OnClick.Subscribe(x => {
+			int slot = i;
+			invBtns[slot].OnClick.Subscribe(x => {
 				// thisItem is not checked here; the button only raises OnClick while it holds an
 				// item.
-				switch(invBtns[temp].thisItem.itemType) {
+				switch(invBtns[slot].thisItem.itemType) {
 					case ItemType.csm:
-						SingletonMonoBehaviour<PlayerMgr>.Instance.useItem(invBtns[temp].thisItem);
+						SingletonMonoBehaviour<PlayerMgr>.Instance.useItem(invBtns[slot].thisItem);
 						break;
 					case ItemType.eqp:
 						SingletonMonoBehaviour<ViewMgr>.Instance.showAlartMsg("若要装备，请先从容器中取出来", 1.4f);
@@ -65,30 +65,30 @@ public class CntnPnlCtrl : MonoBehaviour {
 				}
 			});
 
-			invBtns[temp].OnBeginDragRx.Subscribe(x => {
-				SingletonMonoBehaviour<EntityMgr>.Instance.createDrgItem(invBtns[temp].thisItem.SprID, invBtns[temp].thisItem.getItemName(), x);
-				DragItem = invBtns[temp].thisItem;
+			invBtns[slot].OnBeginDragRx.Subscribe(x => {
+				SingletonMonoBehaviour<EntityMgr>.Instance.createDrgItem(invBtns[slot].thisItem.SprID, invBtns[slot].thisItem.getItemName(), x);
+				DragItem = invBtns[slot].thisItem;
 			});
 
-			invBtns[temp].OnDragRx.Subscribe(x => {
+			invBtns[slot].OnDragRx.Subscribe(x => {
 				SingletonMonoBehaviour<EntityMgr>.Instance.moveDrgItem(x);
 			});
 
-			invBtns[temp].OnEndDragRx.Subscribe(x => {
+			invBtns[slot].OnEndDragRx.Subscribe(x => {
 				Debug.Log("end drag");
 				dragDone();
 			});
 
 			// Drops are resolved against the player's drag item, not this panel's own DragItem
 			// field.
-			invBtns[temp].OnDropRx.Subscribe(x => {
+			invBtns[slot].OnDropRx.Subscribe(x => {
 				if(SingletonMonoBehaviour<PlayerMgr>.Instance.HasDragItem) {
 					var thisItem = SingletonMonoBehaviour<PlayerMgr>.Instance.getDragItem();
 					switch(thisItem.invType) {
 						case InvType.inv:
 							// Dropping from the inventory: the item leaves the inventory only if
 							// the container accepted it, so a refused add leaves it where it was.
-							bool isAdded = thisCntn.addItemToCntn(thisItem, temp);
+							bool isAdded = thisCntn.addItemToCntn(thisItem, slot);
 							if(isAdded) {
 								SingletonMonoBehaviour<PlayerMgr>.Instance.removeItemFromInv(thisItem);
 							}
@@ -100,10 +100,10 @@ public class CntnPnlCtrl : MonoBehaviour {
 							// Dropping within the container swaps: any item already in the target
 							// slot moves to the dragged item's old slot before the dragged item
 							// takes the target.
-							if(tSlotHasItem(temp)) {
-								tMoveSlotItemTo(temp, DragItem.getInvSlot());
+							if(tSlotHasItem(slot)) {
+								tMoveSlotItemTo(slot, DragItem.getInvSlot());
 							}
-							DragItem.setInvSlot(temp, InvType.cntn);
+							DragItem.setInvSlot(slot, InvType.cntn);
 
 							dragDone();
 

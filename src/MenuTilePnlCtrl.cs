@@ -12,20 +12,20 @@ public class MenuTilePnlCtrl : MonoBehaviour
     {
         for (int i = 0; i < menuTileBtns.Count; i++)
         {
-            int temp = i;
+            int tileID = i;
             // Copies the loop index so each closure keeps its own tile index instead of the shared
             // loop variable.
-            menuTileBtns[temp].OnClick.Subscribe(x =>
+            menuTileBtns[tileID].OnClick.Subscribe(x =>
             {
                 // A tile with grass only loses the grass on its first click; the menu action needs
                 // a second click.
-                if (menuTileBtns[temp].HasGrass)
+                if (menuTileBtns[tileID].HasGrass)
                 {
-                    cutGrass(temp);
+                    cutGrass(tileID);
                 }
                 else
                 {
-                    meinMenuSelected(x, temp);
+                    meinMenuSelected(x, tileID);
                 }
             });
         }

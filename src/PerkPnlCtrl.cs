@@ -20,8 +20,8 @@ public class PerkPnlCtrl : MonoBehaviour
         // Copies the index for the closure, as in the menu tiles.
         for(int i = 0; i < perkBtns.Count; i++)
         {
-            int temp = i;
-            perkBtns[temp].OnClick.Subscribe(x =>
+            int btnID = i;
+            perkBtns[btnID].OnClick.Subscribe(x =>
             {
                 // Only when cnsmStone reports success is the perk added and the run started;
                 // otherwise the panel stays open.

@@ -30,11 +30,11 @@ public class ShopPnlCtrl : MonoBehaviour
         {
             // Copy the loop index so each click handler keeps its own button's value instead of
             // the final loop value.
-            int temp = i;
+            int btnID = i;
             // Button index 0 maps to character ID 1, so charShopBtns must be ordered by character
             // ID with no gaps.
-            var charID = temp + 1;//helpSlots stac 0-6 and id 1-7
-            charShopBtns[temp].OnClick.Subscribe(_ =>
+            var charID = btnID + 1;//helpSlots stac 0-6 and id 1-7
+            charShopBtns[btnID].OnClick.Subscribe(_ =>
             { 
                 // An unlocked character spends nothing; the click only shows a message.
                 if (SingletonMonoBehaviour<PlayerMgr>.Instance.charIsUnlocked(charID))
@@ -107,9 +107,9 @@ public class ShopPnlCtrl : MonoBehaviour
         // are labels.
         for (int i = 0; i < iapShopTMPs.Count; i++)
         {
-            var temp = iapShopTMPs[i];
+            var iapShopTMP = iapShopTMPs[i];
             var shopStr = Google2u.IAPData.Instance.Rows[i]._name[SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex()]+"\n<#f80>"+Google2u.IAPData.Instance.Rows[i]._des[SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex()];
-            temp.SetText(shopStr);
+            iapShopTMP.SetText(shopStr);
         }
         iapDesTMP.SetText("如果氪金的话，不论金额多少\n游戏中的广告都将不再显示。");
     }

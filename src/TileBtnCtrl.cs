@@ -73,8 +73,7 @@ public class TileBtnCtrl : MonoBehaviour, IPointerClickHandler, IDropHandler
             {
                 liquid.enabled = false;
             }
-            var TileSpr       = SingletonMonoBehaviour<DBMgr>.Instance.getGroundSpr(0);
-            groundImg.sprite = TileSpr;
+            groundImg.sprite = SingletonMonoBehaviour<DBMgr>.Instance.getGroundSpr(0);
         }
         else
         {

@@ -21,20 +21,20 @@ public class TilePnlCtrl : MonoBehaviour
         for (int i = 0; i < tileBtns.Count; i++)
         {
             // Copy the index so each handler reports its own cell.
-            int temp = i;
-            tileBtns[temp].OnClick.Subscribe(_ =>
+            int tileID = i;
+            tileBtns[tileID].OnClick.Subscribe(_ =>
             {
-                SingletonMonoBehaviour<DngnMgr>.Instance.tileClicked(temp);
+                SingletonMonoBehaviour<DngnMgr>.Instance.tileClicked(tileID);
             });
             
-            tileBtns[temp].OnDropRx.Subscribe(_ =>
+            tileBtns[tileID].OnDropRx.Subscribe(_ =>
             {
                 if (SingletonMonoBehaviour<PlayerMgr>.Instance.HasDragItem)
                 {
                     var dragItem = SingletonMonoBehaviour<PlayerMgr>.Instance.getDragItem();
                     // The item leaves its inventory or container only when the dungeon accepts the
                     // drop; otherwise the drag stays open.
-                    if (SingletonMonoBehaviour<DngnMgr>.Instance.itemDropped(dragItem, temp))
+                    if (SingletonMonoBehaviour<DngnMgr>.Instance.itemDropped(dragItem, tileID))
                     {
                         switch (dragItem.invType)
                         {
@@ -110,19 +110,18 @@ public class TilePnlCtrl : MonoBehaviour
     /// </summary>
     public int tGetClmNum()
     {
-        var num = tileBtnParent.GetComponent<GridLayoutGroup>().constraintCount;
-        return num;
+        return tileBtnParent.GetComponent<GridLayoutGroup>().constraintCount;
     }
     
     [ContextMenu("ResetInspector")]
     public void resetInspector()
     {
         GameMgr.tSetAllChildToList(tileBtnParent ,tileBtns);
-        for (int temp = 0; temp < tileBtns.Count; temp++)
+        for (int i = 0; i < tileBtns.Count; i++)
         {
             // Later cells get higher sorting orders, so an enemy drawn later overlaps the ones
             // before it.
-            tileBtns[temp].transform.Find("enemyImg").GetComponent<Canvas>().sortingOrder = temp;
+            tileBtns[i].transform.Find("enemyImg").GetComponent<Canvas>().sortingOrder = i;
         }
     }
 }

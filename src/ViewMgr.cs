@@ -71,13 +71,13 @@ public class ViewMgr : SingletonMonoBehaviour<ViewMgr> {
 		menuTilePnl.initTiles();
 		// Menu tile slots for dungeons 0 to 5, in order; index i here must match dungeon i and
 		// label slot i, so the list needs at least six entries.
-		List<int> tileBellID = new List<int>{8, 10, 12, 22, 24, 26};
+		List<int> dngnTileIDs = new List<int>{8, 10, 12, 22, 24, 26};
 		for (int i = 0; i < 6; i++) {
 			var row = DngnData.Instance.GetRow ("dngn" + i);
 			bool isUnlocked = SingletonMonoBehaviour<DngnMgr>.Instance.dngnIsUnlocked (i);
 			// Relies on the first six MainMenu values matching dungeon indexes 0 to 5.
-			var _lv = (MainMenu)Enum.ToObject(typeof(MainMenu), i);
-			menuTilePnl.setTile(tileBellID[i], !isUnlocked, false, true, _lv);
+			var menu = (MainMenu)Enum.ToObject(typeof(MainMenu), i);
+			menuTilePnl.setTile(dngnTileIDs[i], !isUnlocked, false, true, menu);
 			if (isUnlocked) {
 				// Locked dungeons get a locked tile and no label, so their names stay hidden.
 				menuTilePnl.showLabelTMP (i, row._name[SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex()], true);
