@@ -137,7 +137,7 @@ namespace DG.Tweening
 
     public static class DOTween
     {
-        public static void Init() { var r = TweenRunner.Instance; }
+        public static void Init() { _ = TweenRunner.Instance; }
         public static Sequence Sequence() { return new Sequence(); }
     }
 
