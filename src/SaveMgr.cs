@@ -223,9 +223,7 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr>
         if (ES2.Exists(continueDataTag + "?tag=cntnList"))
         {
             cntnList = ES2.LoadList<CntnAttr>(continueDataTag + "?tag=cntnList");
-            SingletonMonoBehaviour<PlayerMgr>.Instance.itemList.AddRange(
-                cntnList
-            );
+            SingletonMonoBehaviour<PlayerMgr>.Instance.itemList.AddRange(cntnList);
         }
     }
 
